@@ -1,5 +1,4 @@
 using MelleTra.Initialization;
-using static MelleTra.ControlHelper;
 using static MelleTra.Initialization.DataCube_Initializer;
 
 namespace MelleTra.Forms

@@ -1,7 +1,5 @@
 using System;
 using System.ComponentModel;
-using MelleTra.Models.Device;
-using AIBase = MelleTra.Models.Device.AIBase;
 
 namespace MelleTra.Models
 {

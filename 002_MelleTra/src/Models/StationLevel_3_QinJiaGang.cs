@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Text.Json.Nodes;
-using static MelleTra.DataCube;
 
 namespace MelleTra.Models
 {

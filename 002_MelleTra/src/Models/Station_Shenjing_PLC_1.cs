@@ -87,7 +87,7 @@ namespace MelleTra.Models
 
         private void 应用物理护栏(ref int 台数)
         {
-            台数 = Math.Clamp(台数, MinUnitLimit, MaxUnitLimit);
+            台数 = Math.Max(MinUnitLimit, Math.Min(台数, MaxUnitLimit));
         }
 
         // ── 滚动沙盘推演 ───────────────────────────────────
@@ -102,7 +102,7 @@ namespace MelleTra.Models
             foreach (var 切片 in 试排班表)
             {
                 // Proposed counts outside the unit limits are clamped before their flow is used.
-                int 待测台数 = Math.Clamp(切片.ProposedRunningCount, MinUnitLimit, MaxUnitLimit);
+                int 待测台数 = Math.Max(MinUnitLimit, Math.Min(切片.ProposedRunningCount, MaxUnitLimit));
                 double 进水 = GetFlowByCount(待测台数);
                 double 出水 = 切片.GaoErJiFlow;
 

@@ -1,7 +1,5 @@
 using MelleTra.DataLoader;
-using MelleTra.DataTables;
 using MelleTra.Models;
-using MelleTra.Time;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -86,7 +84,7 @@ namespace MelleTra.Models
 
         private void 应用物理护栏(ref int 台数)
         {
-            台数 = System.Math.Clamp(台数, MinUnitLimit, MaxUnitLimit);
+            台数 = Math.Max(MinUnitLimit, Math.Min(台数, MaxUnitLimit));
         }
 
         [Category("AI 输入层")]
@@ -191,7 +189,7 @@ namespace MelleTra.Models
             foreach (var ctx in 试排班表)
             {
                 // 试验台数钳位到机组边界
-                int 推演台数 = System.Math.Clamp(ctx.ProposedRunningCount, MinUnitLimit, MaxUnitLimit);
+                int 推演台数 = Math.Max(MinUnitLimit, Math.Min(ctx.ProposedRunningCount, MaxUnitLimit));
 
                 double 实时理论流量 = GetFlowByCount(推演台数);
 

@@ -1,6 +1,4 @@
 using MelleTra.DataResolver;
-using MelleTra.Forms.Form104;
-using MelleTra.Forms.Form108;
 using static MelleTra.DataResolver.TimeResolver;
 using DataVisualization = System.Windows.Forms.DataVisualization;
 

@@ -1,8 +1,5 @@
 using System.Diagnostics;
 using MelleTra.Models;
-using ScottPlot;
-using ScottPlot.Plottables;
-using ScottPlot.WinForms;
 using System.Runtime.Versioning;
 using System.Windows.Forms;
 

@@ -7,12 +7,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using MelleTra.DB;
-using MelleTra.Forms.Form95;
 using MelleTra.tools;
-using WaterCube_Hour;
-using WaterCube_Minute;
-using ScottPlot.Plottables;
 
 
 

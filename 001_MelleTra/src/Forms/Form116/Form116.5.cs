@@ -2,14 +2,10 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using ScottPlot;
-using ScottPlot.WinForms;
 using MelleTra.Models;
 using MelleTra.DataResolver;
 using System.Reflection.Emit;
 using Initialization;
-using MelleTra.Algorithm;
-using WinForms.DataVisualization.Charting;
 
 namespace MelleTra.Forms.Form116
 {

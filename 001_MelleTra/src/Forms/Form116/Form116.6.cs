@@ -2,15 +2,8 @@ using Initialization;
 using System.Diagnostics;
 using System.Windows.Forms;
 using MelleTra.DataResolver;
-using SDataViewer;
 using MelleTra.Models;
-using MelleTra.Resources;
 using System.Windows.Forms.DataVisualization.Charting;
-using ScottPlot;
-using ScottPlot.WinForms;
-using ScottPlot.Plottables;
-using WinformsTest.ScottPlotIcons;
-using DataProcessor;
 
 namespace MelleTra.Forms.Form116;
 

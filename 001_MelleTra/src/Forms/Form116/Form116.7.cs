@@ -4,26 +4,12 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MelleTra.CustomControls;
 using System.Windows.Forms.DataVisualization.Charting;
-using MelleTra.Extensions;
-using MelleTra.Interfaces;
 using MelleTra.Models;
-using DeepCloner.Core;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using static MelleTra.Models.MeasuredElement;
-using static MelleTra.Models.Model_SimulationUnusedMemory;
-using static MelleTra.Models.Model_SimulationUnusedMemory.PumpUnit;
-using static MelleTra.Models.Station_Water;
-using static MelleTra.Models.StationLevel_3;
-using static MelleTra.Models.StationLevel_3_WaterZone;
 using static MelleTra.Models.Station_Gaoerji;
-using static MelleTra.Models.Station_Gaoerji_PLC_8;
-using static MelleTra.Models.Station_Water_PLC_5;
 using static MelleTra.Models.Station_Shenjing_PLC_2;
-using static MelleTra.Models.Station_Peihu;
-using static MelleTra.Models.Station_Peihu_PLC_3;
 using static MelleTra.Models.Station_Shenjing;
 
 namespace MelleTra.Forms.Form116

@@ -1,4 +1,3 @@
-using MelleTra.Forms.a0_Plot;
 using MelleTra.tools;
 using Force.DeepCloner;
 using System;
@@ -7,13 +6,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using WaterCube.DataFiller;
-using WaterCube.DataResolver;
-using WaterCube.FutureData;
-using WaterCube.Initialization;
-using WaterCube.Models;
-using WaterCube.Models.DataLoader;
-using WaterCube.Models.Time;
+using MelleTra.DataFiller;
+using MelleTra.DataResolver;
+using MelleTra.FutureData;
+using MelleTra.initialization;
+using MelleTra.Models;
 
 namespace MelleTra.Forms.Form116
 {
@@ -274,11 +271,11 @@ namespace MelleTra.Forms.Form116
                 Log($"Group 创建完成 ({sw.ElapsedMilliseconds}ms)");
 
                 sw.Restart();
-                var allData = WaterCube.Models.DataLoader.DataFetcher.FetchAllHistoryData(baseTime, 400);
+                var allData = MelleTra.DataLoader.DataFetcher.FetchAllHistoryData(baseTime, 400);
                 Log($"SQL 数据加载完成: {allData.Count}条记录 ({sw.ElapsedMilliseconds}ms)");
 
                 sw.Restart();
-                WaterCube.Models.DataLoader.DataInjector.InjectToAllSlices(allData, baseTime);
+                MelleTra.DataLoader.DataInjector.InjectToAllSlices(allData, baseTime);
                 Log($"数据注入完成 ({sw.ElapsedMilliseconds}ms)");
 
                 sw.Restart();

@@ -1,0 +1,26 @@
+namespace MelleTra
+{
+    /// <summary>The start: opens the form named by the first argument, Form116 when none is named.</summary>
+    public static class Program
+    {
+        public static readonly Dictionary<string, Func<Form>> Forms = new()
+        {
+            ["Form2"] = () => new Form2(),
+        };
+
+        public static Form CreateForm(string name) => Forms.TryGetValue(name, out var create) ? create() : null;
+
+        [STAThread]
+        static void Main(string[] args)
+        {
+            var form = CreateForm(args.Length > 0 ? args[0] : "Form116");
+            if (form == null)
+            {
+                Console.Error.WriteLine("Forms: " + string.Join(", ", Forms.Keys));
+                Environment.Exit(1);
+            }
+            Application.EnableVisualStyles();
+            Application.Run(form);
+        }
+    }
+}
