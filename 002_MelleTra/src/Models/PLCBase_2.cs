@@ -415,7 +415,7 @@ namespace MelleTra.Models
                 var otherWaterPlant = otherCompany?.WaterFactoryList?[0];
                 var otherPumpStation = otherWaterPlant?.PumpStationChain?[0];
                 var otherFirstLevel = otherPumpStation?.FirstLevel;
-                BaseStation_PumpHouse? otherDeepWell = otherFirstLevel?.Stations?[0];
+                PumpStation? otherDeepWell = otherFirstLevel?.Stations?[0];
 
                 // Stations of any other type, or stations without a PLC_02, are passed over.
                 if (otherDeepWell is Station_Shenjing realOtherDeepWell && realOtherDeepWell.PLC_02 != null)
