@@ -17,17 +17,18 @@ public static class TimeResolver
 
     static TimeResolver()
     {
-        // This adds 144 History names (-72 to 71) and 120 names per plan. Getters run on each
+        // This adds 144 History names (-71 to 72, as the History manager holds them) and 120 names
+        // per plan. Getters run on each
         // call, so they read the current DataCube.
         timeSlices = new Dictionary<string, Func<BaseTimeSlice>>();
-        for (int i = -72; i <= -1; i++)
+        for (int i = -71; i <= -1; i++)
         {
             // A for loop shares one variable, so without this copy every getter would read its
             // final value, such as 0 here.
             var index = i;
             timeSlices[$"History[{i}]"] = () => DataCube.History[index];
         }
-        for (int i = 0; i <= 71; i++)
+        for (int i = 0; i <= 72; i++)
         {
             var index = i;
             timeSlices[$"History[{i}]"] = () => DataCube.History[index];

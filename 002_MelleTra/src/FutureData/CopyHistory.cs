@@ -169,7 +169,7 @@ namespace MelleTra.FutureData
         }
 
         /// <summary>
-        /// 在每个Slice副本中设置SliceLocator
+        /// 在每个Slice副本中设置SliceLocator，并记下各站的原始状态（Original*）
         /// 确保业务逻辑读写的是当前slice的数据
         /// </summary>
         private static void ReconnectSliceLocators(PumpStationChain chain)
@@ -203,6 +203,13 @@ namespace MelleTra.FutureData
                             unit.SliceLocator = station;
                         }
                     }
+                    // 计划的起始状态：从历史填入时的工况与压力、流量
+                    station.OriginalCombo = station.Combo;
+                    station.OriginalOutletFlowRate = station.OutletFlowRate;
+                    station.OriginalOutletPressure = station.OutletPressure;
+                    station.OriginalInletPressure = station.InletPressure;
+                    station.OriginalEndPressure = station.EndPressure;
+                    station.OriginalEndFlowRate = station.EndFlowRate;
                 }
             }
         }

@@ -207,6 +207,24 @@ namespace MelleTra.Models
 
         private static int _comboPropagationDepth;
 
+        /// <summary>
+        /// 按工况文本（"0"、"N台"、"N大"、"N小"、"N大M小"）启停机组：按列表顺序，
+        /// 前 N 台 isBig 机组与前 M 台 isSmall 机组运行，其余停机。与当前工况相同时不动机组。
+        /// </summary>
+        protected void SwitchUnitsToCombo(string combo, Func<PumpUnit, bool> isBig, Func<PumpUnit, bool> isSmall)
+        {
+            if (string.IsNullOrEmpty(combo) || combo == Combo || UnitList == null) return;
+            var match = System.Text.RegularExpressions.Regex.Match(combo, @"^(?:(\d+)[大台]?)?(?:(\d+)小)?$");
+            if (!match.Success) return;
+            int big = match.Groups[1].Success ? int.Parse(match.Groups[1].Value) : 0;
+            int small = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : 0;
+            foreach (var unit in UnitList)
+            {
+                if (isBig(unit)) unit.IsRunning = big-- > 0;
+                else if (isSmall(unit)) unit.IsRunning = small-- > 0;
+            }
+        }
+
         private void HandleComboChanged()
         {
             // 忽略计算过程中的派生赋值，避免递归

@@ -264,6 +264,7 @@ namespace MelleTra.Models
                     string timePart = slice.DataTime.ToString("HH:mm");
                     string plcRow = 格式化排班摘要(plc);
                     string levelNote = 格式化水位标注(plc, waterLevel1, minLevel, maxLevel);
+                    result.AppendLine($"{timePart} | 深井 {combo0} {water0:F0}m³ | 高二级 {combo1} {water1:F0}m³ | lanmelio {combo2} {water2:F0}m³ | 水位 {levelNote} | 电价 {price:F2} | {plcRow}");
 
                     // 累计统计
                     totalWater_HuangHua += water0;

@@ -22,6 +22,11 @@ namespace MelleTra.Models
 
                 return $"{largePumps}大{smallPumps}小";
             }
+            set
+            {
+                SwitchUnitsToCombo(value, u => u.UnitId == 3, u => u.UnitId == 1 || u.UnitId == 2);
+                base.Combo = value;
+            }
         }
 
         [DisplayName("模拟用电量")]

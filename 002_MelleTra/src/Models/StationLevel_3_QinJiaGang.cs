@@ -89,8 +89,12 @@ namespace MelleTra.Models
                 if (大鱼 == 0) return $"{小鱼}小";//则仅运行小鱼
                 return $"{大鱼}大{小鱼}小";//如题
             }
-            // The getter never reads what is stored here; it always recomputes from UnitList.
-            set => base.Combo = value;
+            // The getter recomputes from UnitList, so setting a combo first switches the units to it.
+            set
+            {
+                SwitchUnitsToCombo(value, u => u.UnitId == 1, u => u.UnitId == 2 || u.UnitId == 3);
+                base.Combo = value;
+            }
         }
         /// <summary>
         /// This uses the same string rules as the getter, so the two must change together.
@@ -185,10 +189,10 @@ namespace MelleTra.Models
                 double 上一末端压力 = 0.0;
 
 
-                // The previous combo and end pressure are seeded from the first history slice, so
-                // the first future slice can count as a switch. If that station is missing, the
-                // previous combo stays null and the first slice gets no switch correction.
-                BaseTimeSlice baseTimeSlice = DataCube.History[0];
+                // The previous combo and end pressure are seeded from the slice before the start
+                // (History[0] before Plan_B[0]), so the first slice walked can count as a switch. If
+                // that station is missing, the previous combo stays null and no correction applies.
+                BaseTimeSlice baseTimeSlice = startIndex > 0 ? DataCube.Future.Plan_B[startIndex - 1] : DataCube.History[0];
                 StationLevel_3_QinJiaGang stationLevel_3_QinJiaGang = baseTimeSlice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[1] as StationLevel_3_QinJiaGang;
                 if (stationLevel_3_QinJiaGang != null)
                 {
@@ -488,7 +492,7 @@ namespace MelleTra.Models
                             // A negative result means the transition table has no row. End
                             // pressure then keeps whatever value the slice already had, and
                             // matching below still runs on it.
-                            double 转折后压力 = CalculateEndPressure_1(useLastCombo, 当前工况, useLastPressure);
+                            double 转折后压力 = pumpStationChains_ThirdLevel.CalculateEndPressure_1(useLastCombo, 当前工况, useLastPressure);
                             if (转折后压力 >= 0)
                             {
                                 pumpStationChains_ThirdLevel.EndPressure = 转折后压力;
@@ -552,9 +556,8 @@ namespace MelleTra.Models
             // 停机 → 开机：按当前时段取初始末端压力
             if (上一工况 == "0")
             {
-                // The hour comes from the current clock, so every startup slice in one run uses
-                // the same hour. With no stored value, 0.15 is returned.
-                int hour = System.DateTime.Now.Hour;
+                // The hour is the slice's own hour. With no stored value, 0.15 is returned.
+                int hour = (GetCurrentSlice(SliceIndex)?.DataTime ?? SliceTime.Effective).Hour;
                 var model = CalculateFutureData.Get初始末端压力(当前工况, hour);
 
                 if (model != null)

@@ -221,6 +221,12 @@ namespace MelleTra.Models
 
                 return $"{bigCount}大{smallCount}小";
             }
+            set
+            {
+                // 设定工况即切换机组（4# 为小机组），再由基类设定触发重算
+                SwitchUnitsToCombo(value, u => u.UnitId != 4, u => u.UnitId == 4);
+                base.Combo = value;
+            }
         }
 
 
@@ -519,20 +525,19 @@ namespace MelleTra.Models
         /// <summary>
         /// 根据工况切换和上一末端压力计算新的末端压力，无匹配时返回 -1
         /// </summary>
-        private double CalculateEndPressure_Gao2Ji(string 上一工况, string 当前工况, double 上一末端压力)
+        private double CalculateEndPressure_Gao2Ji(string 上一工况, string 当前工况, double 上一末端压力, int hour)
         {
-            // 从停机启动：按当前小时取初始末端压力
+            // 从停机启动：按切片所在小时取初始末端压力
             if (上一工况 == "0")
             {
-                // After a stop the initial end pressure depends on the wall-clock hour, not on the
-                // slice's own time. It falls back to 0.05 when the lookup returns null.
-                int hour = DateTime.Now.Hour;
+                // After a stop the initial end pressure depends on the slice's hour. It falls back
+                // to 0.05 when the lookup returns null.
                 double? 初始末端压力 = MelleTra.FutureData.CalculateFutureData_Gaoerji_EndPressure.Get高二级初始末端压力(当前工况, hour);
                 return 初始末端压力 ?? 0.05;
             }
 
-            // A transition pair not listed here returns -1, including a combo followed by the same
-            // combo. The Plan B and C loops treat -1 as no match and stop walking the slices.
+            // A transition pair not listed here returns -1. The Plan B and C loops treat -1 as no
+            // match and stop walking the slices; a held combo never reaches this lookup.
             if (!_工况切换末端压力表.TryGetValue((上一工况, 当前工况), out var 压力表))
                 return -1;
 
@@ -773,7 +778,9 @@ namespace MelleTra.Models
 
                     // Flow and pressure are matched only after EndPressure is set, because the
                     // match is keyed on the new end pressure.
-                    double newEndPressure = CalculateEndPressure_Gao2Ji(predictFromCombo, combo, predictFromPressure);
+                    // 沿用上一小时的工况不是换车：末端压力保持不变
+                    double newEndPressure = predictFromCombo == combo ? predictFromPressure
+                        : CalculateEndPressure_Gao2Ji(predictFromCombo, combo, predictFromPressure, slice.DataTime.Hour);
                     if (newEndPressure >= 0)
                     {
                         station.EndPressure = newEndPressure;
@@ -927,7 +934,9 @@ namespace MelleTra.Models
                         predictFromPressure = lastPressure;
                     }
 
-                    double newEndPressure = CalculateEndPressure_Gao2Ji(predictFromCombo, combo, predictFromPressure);
+                    // 沿用上一小时的工况不是换车：末端压力保持不变
+                    double newEndPressure = predictFromCombo == combo ? predictFromPressure
+                        : CalculateEndPressure_Gao2Ji(predictFromCombo, combo, predictFromPressure, slice.DataTime.Hour);
                     if (newEndPressure >= 0)
                     {
                         station.EndPressure = newEndPressure;
@@ -1172,12 +1181,11 @@ namespace MelleTra.Models
                     // ✅ 衰减站 = 高出压力 - 黄站压力（向下取整为0）
                     if (pumpStationChain.ThirdLevel?.Stations?.Count > 2)
                     {
-                        // Reads the Stations[1] inlet that was written a few lines above, already
-                        // rounded, so that assignment must stay first.
-                        double 黄站压力 = pumpStationChain.ThirdLevel.Stations[1].InletPressure;
+                        // 黄桷湾 is ThirdLevel.Stations[0].
+                        double 黄站压力 = pumpStationChain.ThirdLevel.Stations[0].InletPressure;
                         double 高出压力 = 泵站.OutletPressure;
                         double 衰减压力 = Math.Max(0, 高出压力 - 黄站压力);
-                        // When the outlet pressure is at least the Stations[1] inlet, this reduces
+                        // When the outlet pressure is at least the Stations[0] inlet, this reduces
                         // to that inlet − 0.008. Example: inlet 0.10 gives 0.092. Otherwise it is
                         // outlet − 0.008, capped at inlet − 0.003 below.
                         double 统计站压力 = 高出压力 - 衰减压力 - 0.008;

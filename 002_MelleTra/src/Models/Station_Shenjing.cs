@@ -64,9 +64,9 @@ namespace MelleTra.Models
         #endregion
 
         /// <summary>
-        /// Only the getter is overridden. Assignments still go through the base setter, which
-        /// stores _combo and calls HandleComboChanged, but reads always derive from the running
-        /// count.
+        /// Reads derive from the running count. An assignment first switches that many units on
+        /// (in list order), then goes through the base setter, which stores _combo and calls
+        /// HandleComboChanged.
         /// </summary>
         public override string Combo
         {
@@ -75,6 +75,11 @@ namespace MelleTra.Models
                 // 深井泵不显示工况，只显示开泵台数
                 int runningCount = UnitList.Count(u => u.IsRunning);
                 return runningCount == 0 ? "0" : $"{runningCount}台";
+            }
+            set
+            {
+                SwitchUnitsToCombo(value, u => true, u => false);
+                base.Combo = value;
             }
         }
 
