@@ -64,6 +64,7 @@ namespace MelleTra.Tests
             Assert.True(levels.Distinct().Count() > 10);
             // Each hour's level follows from the hour before: in minus out over the pool area.
             var (before, after) = (Chain(plan[3]), Chain(plan[4]));
+            Assert.Equal(24, Chain(plan[0]).Future24HoursStatus.Split('\n').Count(line => line.Contains("| 高二级 ")));
             Assert.Equal(before.WaterPools.GaoErji0.LiquidLevel + (Shenjing(plan[3]).OutletFlowRate - Gaoerji(plan[3]).OutletFlowRate) / 5000, after.WaterPools.GaoErji0.LiquidLevel, 6);
         }
 
