@@ -1,7 +1,7 @@
 using MelleTra;
 using MelleTra.DataResolver;
 using MelleTra.Models;
-using Initialization;
+using MelleTra.Initialization;
 using System;
 using System.Windows.Forms;
 

@@ -97,7 +97,8 @@ namespace MelleTra.DataLoader
                     Console.WriteLine($"  ✗ 没有找到匹配的数据");
                 }
                 // The last-year injectors key on SetTime.Hour, so this method must run before
-                // them.
+                // them. The slice keeps its whole interval.
+                slice.EndTime = 切片对应时间.AddMinutes(slice.IntervalMinutes);
                 slice.SetTime = 切片对应时间;
             }
 

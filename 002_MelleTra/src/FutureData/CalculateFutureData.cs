@@ -218,9 +218,11 @@ namespace MelleTra.FutureData
                             .SecondLevel?.Stations?[0]?.ZoneWaterUsage ?? 0);
 
                 // Last year's hourly profile replaces the three-day average in this variant. It is
-                // only blended in when it is above zero; otherwise yesterday's value is used
-                // alone. For h = 8 with yesterday at 5000, (5000 + 5360) / 2 = 5180.
-                double 去年值 = 去年用户用水量.ContainsKey(h) ? 去年用户用水量[h] : 0;
+                // read at the slot's clock hour and only blended in when it is above zero;
+                // otherwise yesterday's value is used alone. For 08:00 with yesterday at 5000,
+                // (5000 + 5360) / 2 = 5180.
+                int 钟点 = baseSlice.DataTime.Hour;
+                double 去年值 = 去年用户用水量.ContainsKey(钟点) ? 去年用户用水量[钟点] : 0;
                 if (去年值 > 0)
                     小时基准用水量[h] = (昨日值 + 去年值) / 2.0;
                 else

@@ -5,7 +5,7 @@ using System.Drawing;
 using MelleTra.Models;
 using MelleTra.DataResolver;
 using System.Reflection.Emit;
-using Initialization;
+using MelleTra.Initialization;
 
 namespace MelleTra.Forms.Form116
 {

@@ -1,4 +1,4 @@
-using Initialization;
+using MelleTra.Initialization;
 using System.Diagnostics;
 using System.Windows.Forms;
 using MelleTra.DataResolver;
