@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using MelleTra.Models;
@@ -20,6 +21,14 @@ namespace MelleTra.DataFiller
                 model.SliceIndex = sliceIndex;
             }
         }
+
+        /// <summary>
+        /// 10 分钟子切片的树：与小时切片相同的盖章，SliceIndex 为所在小时的偏移，
+        /// 因此经 GetCurrentSlice 找到的相邻切片与小时树一致。
+        /// </summary>
+        public static void AssignSliceInfo(PumpStationChain chain, string sliceName, int mainOffset,
+            int flatIndex, int subIndexMin10, DateTime dataTime, Group group) =>
+            AssignSliceInfo(chain, sliceName, mainOffset, group);
 
         private static IEnumerable<ModelBase> AllModels(PumpStationChain chain)
         {

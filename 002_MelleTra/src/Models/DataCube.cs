@@ -70,6 +70,43 @@ namespace MelleTra.Models
         /// <summary>
         /// 初始化时间维度管理器 — 以传入的基准时间为锚点
         /// </summary>
+        /// <summary>
+        /// 按 Reinitialize 的布局重建数据立方体，并给 History 与每个方案的每个小时切片
+        /// 加上 6 个 10 分钟子切片。子切片的 Group 由调用方设置。
+        /// </summary>
+        public static void Initialize(DateTime baseTime)
+        {
+            Reinitialize(baseTime);
+            AddMinSubSlices(History, "History");
+            foreach (var plan in Future.Plans)
+                AddMinSubSlices(plan.Value, plan.Key);
+        }
+
+        private static void AddMinSubSlices(TimeManager manager, string sliceName)
+        {
+            for (int hour = 0; hour < manager.SliceCount; hour++)
+            {
+                var slice = manager.BaseSlices[hour];
+                slice.SubSlices.Clear();
+                for (int minute = 0; minute < 6; minute++)
+                {
+                    var start = slice.SetTime.AddMinutes(10 * minute);
+                    slice.SubSlices.Add(new MinSubTimeSlice
+                    {
+                        ParentSliceNumber = slice.SliceNumber,
+                        SubSliceNumber = minute + 1,
+                        SetTime = start,
+                        EndTime = start.AddMinutes(10),
+                        DataTime = start,
+                        SliceName = sliceName,
+                        MainSliceIndexHour = hour,
+                        SubSliceIndexMin10 = minute,
+                        SliceFlatIndex = hour * 6 + minute,
+                    });
+                }
+            }
+        }
+
         private static void InitializeTimeDimensions(DateTime baseTime)
         {
             Reinitialize(baseTime, DEFAULT_HISTORY_COUNT, DEFAULT_PLAN_COUNT);

@@ -83,6 +83,12 @@ namespace MelleTra.Models
         /// 拆分出的子时段列表（如10:00 - 11:30, 11:30 - 12:00）
         /// </summary>
         public List<SubTimeSlice> SubSlices { get; set; } = new List<SubTimeSlice>();
+
+        /// <summary>
+        /// 第 index 个 10 分钟子切片；越界或不是 10 分钟子切片时为 null。
+        /// </summary>
+        public MinSubTimeSlice this[int index] =>
+            index >= 0 && index < SubSlices.Count ? SubSlices[index] as MinSubTimeSlice : null;
     }
 
     /// <summary>
@@ -170,6 +176,16 @@ namespace MelleTra.Models
         /// 时段总数
         /// </summary>
         public int SliceCount => _baseSlices.Count;
+
+        /// <summary>
+        /// 全部 10 分钟子切片的数量。
+        /// </summary>
+        public int SubSliceCount => GetAllSubSlices().Count();
+
+        /// <summary>
+        /// 按时间顺序列出每个小时切片的全部 10 分钟子切片。
+        /// </summary>
+        public IEnumerable<MinSubTimeSlice> GetAllSubSlices() => _baseSlices.SelectMany(s => s.SubSlices.OfType<MinSubTimeSlice>());
 
         /// <summary>
         /// 基准时间（时段1的设定时间，如昨天 17:00:00）
