@@ -6,6 +6,11 @@ namespace MelleTra
         public static readonly Dictionary<string, Func<Form>> Forms = new()
         {
             ["Form2"] = () => new Form2(),
+            ["Form5"] = () => new Form5(),
+            ["Form103"] = () => new Forms.Form103(),
+            ["Form109"] = () => new Forms.Form109(),
+            ["Form110"] = () => new Forms.Form110(),
+            ["Form111"] = () => new Forms.Form111(),
         };
 
         public static Form CreateForm(string name) => Forms.TryGetValue(name, out var create) ? create() : null;

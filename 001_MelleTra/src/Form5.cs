@@ -37,8 +37,8 @@ namespace MelleTra
 
         private void button1_Click(object sender, EventArgs e)
         {
-            // Each click opens another non-modal Form1.
-            Form1 form = new Form1();
+            // Each click opens another non-modal twelve-row plan form.
+            Form2 form = new Form2();
             form.Show();
         }
 
