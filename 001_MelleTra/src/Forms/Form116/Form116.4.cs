@@ -418,6 +418,7 @@ namespace MelleTra.Forms.Form116
             customProgressBar1.TextColor = SystemColors.ControlDark;
             customProgressBar1.TextFont = new Font("Microsoft YaHei UI", 2F);
             customProgressBar1.Value = 0D;
+            customProgressBar1.Click += customProgressBar1_Click;
             // 
             // label_3390
             // 
@@ -1358,7 +1359,6 @@ namespace MelleTra.Forms.Form116
             // 
             // propertyGrid1
             // 
-            propertyGrid1.CategorySplitterColor = SystemColors.ControlDark;
             propertyGrid1.Dock = DockStyle.Fill;
             propertyGrid1.Location = new Point(3, 3);
             propertyGrid1.Name = "propertyGrid1";
