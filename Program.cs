@@ -8,9 +8,13 @@ namespace MelleTra
             ["Form2"] = () => new Form2(),
             ["Form5"] = () => new Form5(),
             ["Form103"] = () => new Forms.Form103(),
+            ["Form107"] = () => new Forms.Form107(),
+            ["Form108"] = () => new Forms.Form108(),
             ["Form109"] = () => new Forms.Form109(),
             ["Form110"] = () => new Forms.Form110(),
             ["Form111"] = () => new Forms.Form111(),
+            ["Form114"] = () => new Forms.Form114(),
+            ["Form116"] = () => new Forms.Form116.Form116(),
         };
 
         public static Form CreateForm(string name) => Forms.TryGetValue(name, out var create) ? create() : null;
