@@ -34,6 +34,8 @@ public static class DeviceResolver
         ["一级供水4#机组"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.UnitList?[3],
         ["一级供水PLC01"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.PLC_01,
         ["一级供水PLC02"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.PLC_02,
+        // 自动模型：深井分时电价自动排班的 PLC_01
+        ["一级供水自动模型"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.PLC_01,
 
         ["三级供水A泵站"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[0],
         ["三级供水A1#机组"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[0]?.UnitList?[0],

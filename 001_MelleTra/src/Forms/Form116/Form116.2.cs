@@ -256,6 +256,7 @@ namespace MelleTra.Forms.Form116
             {
 
                 LoadChart1YesterdayValueData();
+                LoadChart2YesterdayPressureData();
             }
             else
             {
@@ -598,7 +599,7 @@ namespace MelleTra.Forms.Form116
                
                 // The default device appears only when the combo's current text resolves to a
                 // slice. Otherwise the grid stays as it was.
-                var defaultDevice = DeviceResolver.GetDevice("高二级泵站",firstSlice);
+                var defaultDevice = DeviceResolver.GetDevice("二级供水泵站",firstSlice);
                 if (defaultDevice != null)
                 {
                     propertyGrid1.SelectedObject = defaultDevice;

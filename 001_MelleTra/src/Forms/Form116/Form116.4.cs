@@ -2145,12 +2145,12 @@ namespace MelleTra.Forms.Form116
                 0,
                 0});
             textBox_Minute.Maximum = new decimal(new int[] {
-                50,
+                5,
                 0,
                 0,
                 0});
             textBox_Minute.Increment = new decimal(new int[] {
-                10,
+                1,
                 0,
                 0,
                 0});

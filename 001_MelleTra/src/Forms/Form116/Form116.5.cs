@@ -492,7 +492,7 @@ namespace MelleTra.Forms.Form116
             else
             {
                 propertyGrid1.SelectedObject = null;
-                MessageBox.Show("未找到深井泵站数据", "提示",
+                MessageBox.Show("未找到高二级泵站数据", "提示",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }

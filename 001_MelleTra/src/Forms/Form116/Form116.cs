@@ -270,6 +270,12 @@ namespace MelleTra.Forms.Form116
                         sub.Group = templateGroup.DeepClone();
                 Log($"Group 创建完成 ({sw.ElapsedMilliseconds}ms)");
 
+                // A base slice shares the Group object of its first 10-minute sub-slice rather
+                // than holding a copy, so the hourly injection below reaches that sub-slice. ?.
+                // leaves the Group null when that sub-slice is null.
+                foreach (var baseSlice in DataCube.History.BaseSlices)
+                    baseSlice.Group = baseSlice.SubSlices[0]?.Group;
+
                 sw.Restart();
                 var allData = MelleTra.DataLoader.DataFetcher.FetchAllHistoryData(baseTime, 400);
                 Log($"SQL 数据加载完成: {allData.Count}条记录 ({sw.ElapsedMilliseconds}ms)");
@@ -279,10 +285,9 @@ namespace MelleTra.Forms.Form116
                 Log($"数据注入完成 ({sw.ElapsedMilliseconds}ms)");
 
                 sw.Restart();
-                // A base slice shares the Group object of its first 10-minute sub-slice rather
-                // than holding a copy. ?. leaves the Group null when that sub-slice is null.
-                foreach (var baseSlice in DataCube.History.BaseSlices)
-                    baseSlice.Group = baseSlice.SubSlices[0]?.Group;
+                // The data is hourly: the hour's other sub-slices take a copy of what it holds.
+                foreach (var sub in DataCube.History.GetAllSubSlices().Where(s => s.SubSliceIndexMin10 > 0))
+                    sub.Group = DataCube.History.BaseSlices[sub.MainSliceIndexHour].Group.DeepClone();
 
                 int historyCount = 0;
                 foreach (var sub in DataCube.History.GetAllSubSlices())
@@ -323,7 +328,10 @@ namespace MelleTra.Forms.Form116
 
                 _currentMinSubSlice = DataCube.History[0][0];
                 // Subscribed only after the cube is filled, so tree selection and spinner edits
-                // never act on an unloaded cube.
+                // never act on an unloaded cube; once, however often the cube is reloaded.
+                treeView10min.AfterSelect -= treeView10min_AfterSelect;
+                textBox_Hour.ValueChanged -= textBox_Hour_ValueChanged;
+                textBox_Minute.ValueChanged -= textBox_Minute_ValueChanged;
                 treeView10min.AfterSelect += treeView10min_AfterSelect;
                 textBox_Hour.ValueChanged += textBox_Hour_ValueChanged;
                 textBox_Minute.ValueChanged += textBox_Minute_ValueChanged;
