@@ -23,6 +23,27 @@ namespace MelleTra.Tests
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
 
+        /// <summary>Runs the action on the UI thread, closing each message box it shows; returns their captions.</summary>
+        public static List<string> DismissingMessageBoxes(Action action)
+        {
+            var captions = new List<string>();
+            Run(() =>
+            {
+                using var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        captions.Add(box.Text);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                action();
+            });
+            return captions;
+        }
+
         /// <summary>Creates the form through Program, shows it, lets it draw, runs the check, then closes it.</summary>
         public static void WithForm(string name, Action<Form> check) => Run(() =>
         {
