@@ -78,6 +78,15 @@ namespace MelleTra.Tests
             }
             foreach (var plan in new[] { DataCube.Future.Plan_B, DataCube.Future.Plan_C, DataCube.Future.Plan_D, DataCube.Future.Plan_E, DataCube.Future.Plan_F })
                 Assert.All(Enumerable.Range(0, 24), i => Assert.True(Gaoerji(plan[i]).ZoneWaterUsage > 0));
+
+            // A Plan B walk from hour 4 takes hour 3 as the hour before: a switch 1大 → 1大1小
+            // gets the view's correction on hour 3's end pressure.
+            var (hour3, hour4) = ((StationLevel_3_QinJiaGang)Chain(DataCube.Future.Plan_B[3]).ThirdLevel.Stations[1],
+                (StationLevel_3_QinJiaGang)Chain(DataCube.Future.Plan_B[4]).ThirdLevel.Stations[1]);
+            hour3.UnitList[1].IsRunning = false;
+            hour3.EndPressure = 0.25;
+            hour4.UpdateStationData();
+            Assert.Equal(0.26, hour4.EndPressure, 6);
         }
 
         [Fact]
