@@ -75,7 +75,20 @@ public static class DeviceResolver
     /// decides which properties PropertyResolver offers for it.
     /// </summary>
     public static object? GetDevice(string name, BaseTimeSlice slice) =>
-        devices.TryGetValue(name, out var getter) ? getter(slice) : null;
+        devices.TryGetValue(SiteKey(name), out var getter) ? getter(slice) : null;
+
+    /// <summary>
+    /// Site names, as Form103's tree shows them, stand for the keys above by their prefix: "深井2#机组" reads
+    /// "一级供水2#机组". 覃家岗's units also go by lanmelio.
+    /// </summary>
+    private static readonly Dictionary<string, string> sites = new()
+    {
+        ["沙坪坝供水链"] = "城市供水链", ["深井"] = "一级供水", ["高二级"] = "二级供水",
+        ["黄桷湾"] = "三级供水A", ["覃家岗"] = "三级供水B", ["lanmelio"] = "三级供水B", ["梨树湾"] = "三级供水C",
+    };
+
+    private static string SiteKey(string name) =>
+        sites.Where(site => name.StartsWith(site.Key)).Select(site => site.Value + name.Substring(site.Key.Length)).FirstOrDefault() ?? name;
 
     /// <summary>
     /// These are the names known to the map. Any of them can still resolve to null for a given
