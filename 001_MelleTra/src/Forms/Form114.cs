@@ -140,7 +140,7 @@ namespace MelleTra.Forms
         private void LoadDevices()
         {
             comboBox_设备.Items.Clear();
-            var whitelist = new[] { "高二级泵站", "深井泵站", "黄桷湾泵站", "覃家岗泵站", "梨树湾泵站", "汉渝路泵站" };
+            var whitelist = new[] { "二级供水泵站", "一级供水泵站", "三级供水A泵站", "三级供水B泵站", "三级供水C泵站", "二级供水B泵站" };
             var allDevices = DeviceResolver.GetAllDeviceNames();
 
             foreach (var deviceName in allDevices)
@@ -155,7 +155,7 @@ namespace MelleTra.Forms
             {
                 // Setting SelectedItem raises comboBox_设备_SelectedIndexChanged, which rebuilds the
                 // property lists.
-                comboBox_设备.SelectedItem = comboBox_设备.Items.Contains("高二级泵站") ? "高二级泵站" : comboBox_设备.Items[0];
+                comboBox_设备.SelectedItem = comboBox_设备.Items.Contains("二级供水泵站") ? "二级供水泵站" : comboBox_设备.Items[0];
             }
         }
 
@@ -170,7 +170,7 @@ namespace MelleTra.Forms
             foreach (var prop in properties)
                 comboBox_属性.Items.Add(prop);
             if (comboBox_属性.Items.Count > 0)
-                comboBox_属性.SelectedIndex = 2;
+                comboBox_属性.SelectedIndex = Math.Min(2, comboBox_属性.Items.Count - 1);
 
             comboBox_属性2.Items.Clear();
             foreach (var prop in properties)
@@ -832,7 +832,7 @@ namespace MelleTra.Forms
             checkBox_昨日值.Name = "checkBox_昨日值";
             checkBox_昨日值.Size = new Size(111, 21);
             checkBox_昨日值.TabIndex = 14;
-            checkBox_昨日值.Text = "昨日值（同比）";
+            checkBox_昨日值.Text = "昨日值（环比）";
             checkBox_昨日值.UseVisualStyleBackColor = true;
             checkBox_昨日值.CheckedChanged += checkBox_昨日值_CheckedChanged;
             // 
@@ -843,7 +843,7 @@ namespace MelleTra.Forms
             checkBox_去年同期值.Name = "checkBox_去年同期值";
             checkBox_去年同期值.Size = new Size(135, 21);
             checkBox_去年同期值.TabIndex = 15;
-            checkBox_去年同期值.Text = "去年同日值（环比）";
+            checkBox_去年同期值.Text = "去年同日值（同比）";
             checkBox_去年同期值.UseVisualStyleBackColor = true;
             checkBox_去年同期值.CheckedChanged += checkBox_去年同期值_CheckedChanged;
             // 
