@@ -191,6 +191,8 @@ namespace MelleTra.Forms
                 LoadChart1YesterdayValueData();
             if (chart1.Series["去年同期均线值"].Points.Count > 0)
                 LoadChart1YearOnYearAverageData();
+            if (chart1.Series["去年同期值"].Points.Count > 0)
+                LoadChart1YearOnYearSameDayData();
             if (chart1.Series["未来计划值"].Points.Count > 0)
                 LoadChart1FuturePlanData();
         }
@@ -506,6 +508,8 @@ namespace MelleTra.Forms
         private void comboBox_属性2_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadChart2CurrentValueData();
+            if (chart2.Series["昨日值"].Points.Count > 0)
+                LoadChart2YesterdayPressureData();
         }
 
         private void LoadChart2CurrentValueData()
