@@ -85,7 +85,7 @@ namespace MelleTra.Forms
             };
             // 标签点击事件
             label1.Click += 机组1标签_Click; label2.Click += 机组2标签_Click; label3.Click += 机组3标签_Click;
-            label4.Click += 机组4标签_Click; label5.Click += 机组5标签_Click; label6.Click += 机组6标签_Click;
+            label4.Click += 机组4标签_Click; label5.Click += 机组6标签_Click; label6.Click += 机组5标签_Click;
         }
         // 全量刷新文本框和机组标签
         private void RefreshAllTextBoxes()
@@ -116,7 +116,7 @@ namespace MelleTra.Forms
         private void 机组5标签_Click(object sender, EventArgs e) => Toggle_Gaoerji_UnitState(comboBox2.Text, 4);
         private void 机组6标签_Click(object sender, EventArgs e) => Toggle_Gaoerji_UnitState(comboBox2.Text, 5);
         /// <summary>
-        /// 机组索引 is 0 to 5, fixed by the six label click handlers in order, label1 to label6.
+        /// 机组索引 is 0 to 5, fixed by the six label click handlers; label5 reads "6#" and label6 "5#".
         /// </summary>
         private void Toggle_Gaoerji_UnitState(string 时空切片, int 机组索引)
         {
@@ -168,10 +168,10 @@ namespace MelleTra.Forms
             label4.BackColor = GetSlice(时空切片)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0]?.UnitList?[3]?.IsRunning == true ? Color.Green : Color.Red;
             label4.ForeColor = Color.White;
 
-            label5.BackColor = GetSlice(时空切片)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0]?.UnitList?[4]?.IsRunning == true ? Color.Green : Color.Red;
+            label5.BackColor = GetSlice(时空切片)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0]?.UnitList?[5]?.IsRunning == true ? Color.Green : Color.Red;
             label5.ForeColor = Color.White;
 
-            label6.BackColor = GetSlice(时空切片)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0]?.UnitList?[5]?.IsRunning == true ? Color.Green : Color.Red;
+            label6.BackColor = GetSlice(时空切片)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0]?.UnitList?[4]?.IsRunning == true ? Color.Green : Color.Red;
             label6.ForeColor = Color.White;
         }
         // 刷新内容
