@@ -115,6 +115,8 @@ namespace MelleTra.Forms {
 
                     // 更新显示
                     RefreshTextBox3();
+                    var predicted = Models.DataCube.Future.Plan_A[1]?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0];
+                    textBox2.Text = $"Plan[1] 预测：\r\n工况：{predicted?.Combo}\r\n出水压力：{predicted?.OutletPressure:F3} MPa\r\n出水流量：{predicted?.OutletFlowRate:F0} m³/h";
                 }
                 else {
                     textBox1.Text = "无法获取Plan[0]中的高二级泵站实例";
