@@ -201,9 +201,10 @@ namespace MelleTra.Forms
 
                 if (station != null)
                 {
+                    // The combo goes first: setting it recalculates Plan[1] from Plan[0].
+                    station.Combo = targetCombo;
                     station.OutletPressure = bestMatch.预测点压力;
                     station.OutletFlowRate = bestMatch.预测点流量;
-                    station.Combo = targetCombo;
                     Console.WriteLine($"? 成功写入 Plan[1]: {targetCombo}, {bestMatch.预测点压力}MPa");
                 }
                 else
@@ -225,10 +226,10 @@ namespace MelleTra.Forms
                                 $"压力偏差: {bestMatch.偏差:F3} MPa\r\n" +
                                 $"预测精度: {偏差说明}\r\n" +
                                 $"末端压力: {baseEndPressure:F3} MPa\r\n" +
-                                $"匹配S值: {bestMatch.SValue:F2}";
+                                $"匹配S值: {bestMatch.SValue:E2}";
 
-                // Refreshed after the write so that textBox3 shows the Plan[1] values just stored.
-                RefreshTextBox1();
+                // Refreshed after the write so that textBox3 shows the Plan[1] values just stored;
+                // textBox1 keeps the report.
                 RefreshTextBox2();
                 RefreshTextBox3();
                 RefreshTextBox4();
@@ -373,7 +374,7 @@ namespace MelleTra.Forms
                     }
 
                     info += "=== 历史数据说明 ===\r\n";
-                    info += "History[1] 是基准时间前1小时的数据\r\n";
+                    info += "History[1] 是基准时间后1小时的数据\r\n";
                     info += "用于对比当前工况变化";
 
                     textBox4.Text = info;
