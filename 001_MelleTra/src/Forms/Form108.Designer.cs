@@ -41,7 +41,7 @@ namespace MelleTra.Forms
             chartArea1.AxisX.Interval = 2D;
             chartArea1.AxisX.MajorGrid.LineColor = Color.LightGray;
             chartArea1.AxisX.Maximum = 24D;
-            chartArea1.AxisX.Minimum = 0D;
+            chartArea1.AxisX.Minimum = -24D;
             chartArea1.AxisX.Title = "时间偏移（小时）";
             chartArea1.AxisX2.LineColor = Color.Silver;
             chartArea1.AxisY.MajorGrid.LineColor = Color.Silver;
