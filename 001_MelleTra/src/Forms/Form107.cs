@@ -205,12 +205,10 @@ namespace MelleTra.Forms
             this.chart1.Series.Add(lastYearNearDateSeries);
 
             // 初始化系列显示状态
-            ToggleSeries("布林线", false);
-            // These initial states mirror the checkbox defaults: bands hidden and the other
-            // reference lines shown.
-            ToggleSeries("昨日值", true);
-            ToggleSeries("去年同月均值", true);
-            ToggleSeries("去年同期均值", true);
+            // The new series follow the checkboxes, which start with the bands hidden and the
+            // other reference lines shown.
+            foreach (var box in this.Controls.OfType<System.Windows.Forms.Panel>().SelectMany(p => p.Controls.OfType<System.Windows.Forms.CheckBox>()))
+                ToggleSeries(box.Text, box.Checked);
 
             string diagnostics = "========== 每小时数据分析 ==========\r\n\r\n";
             // Offsets -24 through 0 inclusive give 25 hourly points. X is the offset, not a clock
