@@ -1924,7 +1924,7 @@ namespace MelleTra.Forms.Form116
             checkBox_昨日值.Name = "checkBox_昨日值";
             checkBox_昨日值.Size = new Size(111, 21);
             checkBox_昨日值.TabIndex = 14;
-            checkBox_昨日值.Text = "昨日值（同比）";
+            checkBox_昨日值.Text = "昨日值（环比）";
             checkBox_昨日值.UseVisualStyleBackColor = false;
             checkBox_昨日值.CheckedChanged += checkBox_昨日值_CheckedChanged;
             // 
@@ -1947,7 +1947,7 @@ namespace MelleTra.Forms.Form116
             checkBox_去年同期值.Name = "checkBox_去年同期值";
             checkBox_去年同期值.Size = new Size(135, 21);
             checkBox_去年同期值.TabIndex = 15;
-            checkBox_去年同期值.Text = "去年同日值（环比）";
+            checkBox_去年同期值.Text = "去年同日值（同比）";
             checkBox_去年同期值.UseVisualStyleBackColor = false;
             checkBox_去年同期值.CheckedChanged += checkBox_去年同期值_CheckedChanged;
             // 
