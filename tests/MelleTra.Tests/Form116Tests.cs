@@ -25,8 +25,7 @@ namespace MelleTra.Tests
         public T Get<T>(string name) => (T)Form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
 
         /// <summary>A click as the user makes it: the control's own Click event.</summary>
-        public static void Click(Control control) =>
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, [EventArgs.Empty]);
+        public static void Click(Control control) => UI.Raise(control, "OnClick", EventArgs.Empty);
 
         public void Select(string slice) => Get<ComboBox>("comboBox_时间切片").SelectedItem = slice;
 

@@ -15,9 +15,6 @@ namespace MelleTra.Tests
 
         static TControl Find<TControl>(Form form, string name) where TControl : Control => (TControl)form.Controls.Find(name, true).Single();
 
-        static void Raise(Control control, string handler, EventArgs args) =>
-            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, [args]);
-
         static IEnumerable<TreeNode> All(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(node => All(node.Nodes).Prepend(node));
 
         /// <summary>Opens the form, loads the base time through its date picker, then runs the check.</summary>
@@ -44,7 +41,7 @@ namespace MelleTra.Tests
                 Assert.Contains("深井泵站总台数: 4", Find<TextBox>(form, "textBox2").Text);
 
                 box.Text = "09:30";
-                Raise(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                UI.Raise(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
                 Find<Button>(form, "button2").PerformClick();
                 Assert.Contains("第01时段           08:00              90", table.Text);
                 Assert.Contains("第02时段           09:30              30", table.Text);
@@ -166,7 +163,7 @@ namespace MelleTra.Tests
 
             slices.SelectedItem = "Plan[0]";
             combo.SelectedItem = "2大1小";
-            Raise(labels["6#"], "OnClick", EventArgs.Empty);
+            UI.Raise(labels["6#"], "OnClick", EventArgs.Empty);
             var plan = Gaoerji(DataCube.Future.Plan_A[0]);
             Assert.Equal("3大1小", plan.Combo);
             Assert.Equal(new[] { true, true, false, true, false, true }, Enumerable.Range(1, 6).Select(unit => labels[$"{unit}#"].BackColor == Color.Green));

@@ -23,6 +23,10 @@ namespace MelleTra.Tests
             if (error != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
 
+        /// <summary>Raises a control's event as the user's input does, through its protected On… method.</summary>
+        public static void Raise(Control control, string handler, EventArgs args) =>
+            typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, [args]);
+
         /// <summary>Runs the action on the UI thread, closing each message box it shows; returns their captions.</summary>
         public static List<string> DismissingMessageBoxes(Action action)
         {
