@@ -1,11 +1,12 @@
 using System;
 using MelleTra.DataLoader;
+using MelleTra.FutureData;
 using MelleTra.Models;
 
 namespace MelleTra.Initialization
 {
     /// <summary>
-    /// 按基准时间完整载入数据立方体：重建切片，注入历史，注入四站去年同期画像，载入分析视图。
+    /// 按基准时间完整载入数据立方体：重建切片，注入历史，注入四站去年同期画像，载入分析视图，再由历史填出 Plan_A。
     /// </summary>
     public static class DataCube_Initializer
     {
@@ -34,6 +35,10 @@ namespace MelleTra.Initialization
 
             ViewFetcher.LoadAllViews();
             ViewFetcher_10min.LoadAllViews10min();
+
+            // Plan_A 取 History[0] 的当前状态并预测；方案 B–H 留给各窗体的复制按钮
+            CopyHistory.CopyHistoryToPlan(false, false, false, false, false, false, false, DataCube.Future.Plan_A.SliceCount);
+            FutureDataInitializer.FutureDataInitialize_ALL();
         }
     }
 }
