@@ -238,6 +238,21 @@ namespace MelleTra.Forms.Form116
         }
 
         /// <summary>
+        /// The data is hourly: each sub-slice follows its hour's (re-stamped) time, the first one
+        /// shares the hour's Group and the other five take a copy of it.
+        /// </summary>
+        private static void HandDownHours(TimeManager manager)
+        {
+            foreach (var sub in manager.GetAllSubSlices())
+            {
+                var hour = manager.BaseSlices[sub.MainSliceIndexHour];
+                sub.SetTime = sub.DataTime = hour.SetTime.AddMinutes(10 * sub.SubSliceIndexMin10);
+                sub.EndTime = sub.SetTime.AddMinutes(10);
+                sub.Group = sub.SubSliceIndexMin10 == 0 ? hour.Group : hour.Group?.DeepClone();
+            }
+        }
+
+        /// <summary>
         /// The steps must run in order. Groups must exist before data is injected into them. Base
         /// slices take their Group after injection. Slice info is stamped before history is copied
         /// into the plans. The handlers are wired only once data exists.
@@ -285,9 +300,7 @@ namespace MelleTra.Forms.Form116
                 Log($"数据注入完成 ({sw.ElapsedMilliseconds}ms)");
 
                 sw.Restart();
-                // The data is hourly: the hour's other sub-slices take a copy of what it holds.
-                foreach (var sub in DataCube.History.GetAllSubSlices().Where(s => s.SubSliceIndexMin10 > 0))
-                    sub.Group = DataCube.History.BaseSlices[sub.MainSliceIndexHour].Group.DeepClone();
+                HandDownHours(DataCube.History);
 
                 int historyCount = 0;
                 foreach (var sub in DataCube.History.GetAllSubSlices())
@@ -316,6 +329,8 @@ namespace MelleTra.Forms.Form116
 
                 sw.Restart();
                 FutureDataInitializer.FutureDataInitialize_ALL();
+                foreach (var plan in DataCube.Future.Plans.Values)
+                    HandDownHours(plan);
                 Log($"FutureData 初始化完成 ({sw.ElapsedMilliseconds}ms)");
 
                 sw.Restart();
