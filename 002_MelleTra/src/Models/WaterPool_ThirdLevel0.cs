@@ -43,7 +43,7 @@ namespace MelleTra.Models
         {
             if (QinJiaGang != null && LiShuwan0 != null)
             {
-                return (QinJiaGang.LiquidLevel + LiShuwan0.LiquidLevel) / 2.0;
+                return (QinJiaGang.LiquidLevel + LiShuwan0.GetAggregatedLevel()) / 2.0;
             }
             return base.LiquidLevel;
         }
