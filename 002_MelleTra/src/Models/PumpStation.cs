@@ -208,21 +208,26 @@ namespace MelleTra.Models
         private static int _comboPropagationDepth;
 
         /// <summary>
-        /// 按工况文本（"0"、"N台"、"N大"、"N小"、"N大M小"）启停机组：按列表顺序，
-        /// 前 N 台 isBig 机组与前 M 台 isSmall 机组运行，其余停机。与当前工况相同时不动机组。
+        /// 为由机组状态算出工况的泵站设定工况：按工况文本（"0"、"N台"、"N大"、"N小"、"N大M小"）
+        /// 按列表顺序让前 N 台 isBig 机组与前 M 台 isSmall 机组运行，其余停机，再重算并传播。
+        /// 写入当前已显示的工况不算改变，即使保存的工况文本因机组被直接启停而已过时。
         /// </summary>
-        protected void SwitchUnitsToCombo(string combo, Func<PumpUnit, bool> isBig, Func<PumpUnit, bool> isSmall)
+        protected void SetComboSwitchingUnits(string combo, Func<PumpUnit, bool> isBig, Func<PumpUnit, bool> isSmall)
         {
-            if (string.IsNullOrEmpty(combo) || combo == Combo || UnitList == null) return;
-            var match = System.Text.RegularExpressions.Regex.Match(combo, @"^(?:(\d+)[大台]?)?(?:(\d+)小)?$");
-            if (!match.Success) return;
-            int big = match.Groups[1].Success ? int.Parse(match.Groups[1].Value) : 0;
-            int small = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : 0;
-            foreach (var unit in UnitList)
+            if (combo == Combo) return;
+            var match = System.Text.RegularExpressions.Regex.Match(combo ?? "", @"^(?:(\d+)[大台]?)?(?:(\d+)小)?$");
+            if (!string.IsNullOrEmpty(combo) && match.Success && UnitList != null)
             {
-                if (isBig(unit)) unit.IsRunning = big-- > 0;
-                else if (isSmall(unit)) unit.IsRunning = small-- > 0;
+                int big = match.Groups[1].Success ? int.Parse(match.Groups[1].Value) : 0;
+                int small = match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : 0;
+                foreach (var unit in UnitList)
+                {
+                    if (isBig(unit)) unit.IsRunning = big-- > 0;
+                    else if (isSmall(unit)) unit.IsRunning = small-- > 0;
+                }
             }
+            _combo = combo;
+            HandleComboChanged();
         }
 
         private void HandleComboChanged()

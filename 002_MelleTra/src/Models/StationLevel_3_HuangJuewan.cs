@@ -24,8 +24,7 @@ namespace MelleTra.Models
             }
             set
             {
-                SwitchUnitsToCombo(value, u => u.UnitId == 3, u => u.UnitId == 1 || u.UnitId == 2);
-                base.Combo = value;
+                SetComboSwitchingUnits(value, u => u.UnitId == 3, u => u.UnitId == 1 || u.UnitId == 2);
             }
         }
 

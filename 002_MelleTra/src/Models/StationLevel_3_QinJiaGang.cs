@@ -92,8 +92,7 @@ namespace MelleTra.Models
             // The getter recomputes from UnitList, so setting a combo first switches the units to it.
             set
             {
-                SwitchUnitsToCombo(value, u => u.UnitId == 1, u => u.UnitId == 2 || u.UnitId == 3);
-                base.Combo = value;
+                SetComboSwitchingUnits(value, u => u.UnitId == 1, u => u.UnitId == 2 || u.UnitId == 3);
             }
         }
         /// <summary>
@@ -104,10 +103,10 @@ namespace MelleTra.Models
             int 大鱼 = UnitList.Count(u => u.IsRunning && u.UnitId == 1);
             int 小鱼 = UnitList.Count(u => u.IsRunning && (u.UnitId == 2 || u.UnitId == 3));
 
-            if (大鱼 == 0 && 小鱼 == 0) Combo = "0";
-            else if (小鱼 == 0) Combo = $"{大鱼}大";
-            else if (大鱼 == 0) Combo = $"{小鱼}小";
-            else Combo = $"{大鱼}大{小鱼}小";
+            if (大鱼 == 0 && 小鱼 == 0) base.Combo = "0";
+            else if (小鱼 == 0) base.Combo = $"{大鱼}大";
+            else if (大鱼 == 0) base.Combo = $"{小鱼}小";
+            else base.Combo = $"{大鱼}大{小鱼}小";
         }
 
         [System.ComponentModel.DisplayName("模拟用电量")]

@@ -192,13 +192,13 @@ namespace MelleTra.Models
             int smallCount = UnitList.Count(u => u.IsRunning && u.UnitId == 4);
 
             if (bigCount == 0 && smallCount == 0)
-                Combo = "0";
+                base.Combo = "0";
             else if (smallCount == 0)
-                Combo = $"{bigCount}大";
+                base.Combo = $"{bigCount}大";
             else if (bigCount == 0)
-                Combo = $"{smallCount}小";
+                base.Combo = $"{smallCount}小";
             else
-                Combo = $"{bigCount}大{smallCount}小";
+                base.Combo = $"{bigCount}大{smallCount}小";
         }
 
         /// <summary>
@@ -223,9 +223,8 @@ namespace MelleTra.Models
             }
             set
             {
-                // 设定工况即切换机组（4# 为小机组），再由基类设定触发重算
-                SwitchUnitsToCombo(value, u => u.UnitId != 4, u => u.UnitId == 4);
-                base.Combo = value;
+                // 设定工况即切换机组（4# 为小机组）并重算
+                SetComboSwitchingUnits(value, u => u.UnitId != 4, u => u.UnitId == 4);
             }
         }
 

@@ -78,8 +78,7 @@ namespace MelleTra.Models
             }
             set
             {
-                SwitchUnitsToCombo(value, u => true, u => false);
-                base.Combo = value;
+                SetComboSwitchingUnits(value, u => true, u => false);
             }
         }
 
@@ -91,7 +90,7 @@ namespace MelleTra.Models
             int runningCount = UnitList.Count(u => u.IsRunning);
             // The base setter compares this text with the stored _combo, not with the getter. So
             // it recalculates and propagates only when the stored text differs.
-            Combo = runningCount == 0 ? "0" : $"{runningCount}台";
+            base.Combo = runningCount == 0 ? "0" : $"{runningCount}台";
         }
 
         //流量计算
