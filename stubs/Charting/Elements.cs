@@ -49,10 +49,10 @@ public class TitleCollection : ChartNamedElementCollection<Title>
 {
     internal TitleCollection(Chart chart) : base(chart) { }
 
-    /// <summary>As in the original, the string is the new title's name, not its text.</summary>
-    public Title Add(string name)
+    /// <summary>The string is both the new title's name and the text it shows.</summary>
+    public Title Add(string text)
     {
-        var title = new Title { Name = name };
+        var title = new Title { Name = text, Text = text };
         Add(title);
         return title;
     }
