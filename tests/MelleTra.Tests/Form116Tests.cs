@@ -110,6 +110,8 @@ namespace MelleTra.Tests
                 Assert.Equal(gaoerji.UnitList[unit].IsRunning ? Color.FromArgb(32, 144, 255) : Color.FromArgb(45, 45, 45),
                     main.Get<Label>($"label_210{unit + 1}").BackColor);
             Assert.Equal(Chain(DataCube.History[-3]).WaterPools.GaoErji0.LiquidLevel, main.Get<MelleTra.tools.CustomProgressBar>("customProgressBar_H0").Value);
+            // 覃家岗清水池 and the mean of 梨树湾1#/2# in the test rows
+            Assert.Equal((3.1 + (2.5 + 2.4) / 2) / 2, main.Get<MelleTra.tools.CustomProgressBar>("customProgressBar2").Value, 6);
             Assert.Contains(TestDatabase.GaoerjiFlow(DataCube.History[0].DataTime).ToString("F0"), main.Get<TextBox>("textBoxH0").Text);
             main.Select("History[0]");
         });
@@ -163,6 +165,15 @@ namespace MelleTra.Tests
                 MainWindow.Click(main.Get<Button>("button4"));
                 Assert.Equal(24, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
                 Assert.Equal(Shenjing(DataCube.Future.Plan_F[3]).UnitList.Count(u => u.IsRunning), grid.Rows[3].Cells["一级供水台数"].Value);
+            });
+            // 修改 with nothing edited writes back what the plan holds and changes nothing.
+            var schedule = () => Enumerable.Range(0, 24).Select(i => (Shenjing(DataCube.Future.Plan_F[i]).Combo, Gaoerji(DataCube.Future.Plan_F[i]).Combo,
+                Math.Round(Chain(DataCube.Future.Plan_F[i]).WaterPools.GaoErji0.LiquidLevel, 2))).ToList();
+            var unedited = schedule();
+            UI.DismissingMessageBoxes(() => MainWindow.Click(main.Get<Button>("button3")));
+            Assert.Equal(unedited, schedule());
+            UI.Run(() =>
+            {
                 grid.Rows[3].Cells["二级供水工况"].Value = "1大";
                 grid.Rows[3].Cells["控制点☆"].Value = true;
             });
@@ -189,6 +200,16 @@ namespace MelleTra.Tests
             var node = tree.Nodes.Find("高二级清水池", true).First();
             tree.SelectedNode = node;
             Assert.Same(node.Tag, main.Get<PropertyGrid>("propertyGrid10min").SelectedObject);
+            Assert.EndsWith("时间: " + TestDatabase.BaseTime.AddMinutes(-90).ToString("yyyy-MM-dd HH:mm"), main.Get<ToolStripStatusLabel>("toolStripStatusLabel1").Text);
+
+            main.Get<TextBox>("textBox_SliceName").Text = "Plan_F";
+            main.Get<NumericUpDown>("textBox_Minute").Value = 1;
+            main.Get<NumericUpDown>("textBox_Hour").Value = 2;
+            MainWindow.Click(main.Get<Button>("button5"));
+            station = tree.Nodes.Find("高二级泵站", true).Select(n => n.Tag).OfType<Station_Gaoerji>().Single();
+            Assert.Same(DataCube.Future.Plan_F[2][1].Group, station.Group);
+            Assert.Equal(Gaoerji(DataCube.Future.Plan_F[2]).OutletFlowRate, station.OutletFlowRate);
+            Assert.NotEqual(0, station.OutletFlowRate);
         });
     }
 }

@@ -88,6 +88,7 @@ namespace MelleTra.Tests
         public void Form107ChartsTheBaseDayAndItsCheckboxesToggleTheLines() => AtBaseTime("Form107", "dateTimePicker1", form =>
         {
             var series = Find<Chart>(form, "chart1").Series;
+            Assert.Equal("高二级流量分析\n基准时间: 2026-03-10 08:00", Find<Chart>(form, "chart1").Titles.Single().Text);
             Assert.All(series, line => Assert.Equal(25, line.Points.Count));
             Assert.Equal(Flow, series["实际流量"].Points[24].YValues[0]);
             Assert.Equal(TestDatabase.GaoerjiFlow(T.AddDays(-1)), series["昨日值"].Points[24].YValues[0]);
@@ -126,6 +127,7 @@ namespace MelleTra.Tests
         public void Form109PredictsPlanSliceOneForTheChosenCombo() => AtBaseTime("Form109", "dateTimePicker1", form =>
         {
             Find<ComboBox>(form, "comboBox1").SelectedItem = "3大1小";
+            Assert.Equal(Chain(DataCube.History[0]).SecondLevelEndPressure, Chain(DataCube.Future.Plan_A[0]).SecondLevelEndPressure);
             var predicted = Gaoerji(DataCube.Future.Plan_A[1]);
             Assert.Equal("3大1小", predicted.Combo);
             Assert.True(predicted.OutletFlowRate > 0);
@@ -162,6 +164,7 @@ namespace MelleTra.Tests
             Assert.Equal(new[] { true, true, true, false, false, false }, Enumerable.Range(1, 6).Select(unit => labels[$"{unit}#"].BackColor == Color.Green));
 
             slices.SelectedItem = "Plan[0]";
+            Assert.Contains("高二级运行工况：3大", text.Text);
             combo.SelectedItem = "2大1小";
             UI.Raise(labels["6#"], "OnClick", EventArgs.Empty);
             var plan = Gaoerji(DataCube.Future.Plan_A[0]);
