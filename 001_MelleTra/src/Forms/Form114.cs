@@ -63,6 +63,7 @@ namespace MelleTra.Forms
             // opening the form does not run a prediction.
             comboBox_换车.SelectedIndexChanged += comboBox_换车_SelectedIndexChanged;
             chart1.Click += chart1_Click;
+            chart1.MouseClick += chart1_MouseClick;
             chart2.Click += chart2_Click;
         }
 
@@ -102,6 +103,8 @@ namespace MelleTra.Forms
             try
             {
                 ApplyPlan0ComboAndPredictOutlet();
+                if (chart1.Series["未来计划值"].Points.Count > 0)
+                    LoadChart1FuturePlanData();
             }
             catch (Exception ex)
             {
@@ -643,6 +646,8 @@ namespace MelleTra.Forms
             textBox1.Text = $"Plan_A[0].Combo = {plan0StationCheck?.Combo ?? "null"}\r\nPlan_A[1].Combo = {plan1StationCheck?.Combo ?? "null"}";
             var station = DataCube.Future?.Plan_A?[1]?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0];
             station?.UpdateStationData();
+            if (chart1.Series["未来计划值"].Points.Count > 0)
+                LoadChart1FuturePlanData();
         }
 
         protected override void Dispose(bool disposing)
