@@ -58,6 +58,8 @@ namespace MelleTra.Forms.Form116
                 LoadChart1YesterdayValueData();
             if (chart1.Series["去年同期均线值"].Points.Count > 0)
                 LoadChart1YearOnYearAverageData();
+            if (chart1.Series["去年同期值"].Points.Count > 0)
+                LoadChart1YearOnYearSameDayData();
             if (chart1.Series["未来计划值"].Points.Count > 0)
                 LoadChart1FuturePlanData();
             if (chart1.Series["MA均线"].Points.Count > 0)
@@ -133,6 +135,8 @@ namespace MelleTra.Forms.Form116
 
                 series.Points.AddXY(slice.DataTime, value);    // ← 用真实时间
             }
+            if (series.Points.Count > 0)
+                UpdateValueDisplay(chart2, series.Points.Last().XValue, "当前值", comboBox_属性2);
 
             SetChart2AxisRange();
 

@@ -774,6 +774,8 @@ public partial class Form116 : Form
         Initialization.DataCube_Initializer.FullDataInitialize(dateTimePicker_基准时间.Value);
         LoadChart1CurrentCharts();
         LoadChart2CurrentCharts();
+        if (chart2.Series["昨日值"].Points.Count > 0)
+            LoadChart2YesterdayPressureData();
         LoadPropertyGrid1();
         if (tabControl1.SelectedIndex == 1)
         {

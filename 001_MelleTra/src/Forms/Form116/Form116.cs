@@ -601,7 +601,6 @@ namespace MelleTra.Forms.Form116
                 chart1.ChartAreas[0].CursorX.SetCursorPosition(cursorX);
                 chart2.ChartAreas[0].CursorX.SetCursorPosition(cursorX);
                 UpdateValueDisplay(chart1, cursorX, "当前值", comboBox_属性1);
-                UpdateValueDisplay(chart2, cursorX, "当前值", comboBox_属性2);
             }
             SetChart1AxisRange();
             chart1.Update();
