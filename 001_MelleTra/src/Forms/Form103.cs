@@ -90,6 +90,7 @@ namespace MelleTra.Forms
         private void dateTimePicker1_ValueChanged(object sender, EventArgs e)
         {
             DataCube_Initializer.FullDataInitialize(dateTimePicker1.Value);
+            RefreshDataDisplay();
             // 如果有选中的树节点，刷新它
             if (treeView1.SelectedNode != null)
             {
