@@ -51,10 +51,13 @@ namespace MelleTra.Tests
             var current = Line(main.Get<Chart>("chart1"), "当前值");
             Assert.Equal("History[0]", main.OpenedOn);
             Assert.Equal(TestDatabase.GaoerjiFlow(picker.Value), current.Points.Single(p => p.XValue == picker.Value.ToOADate()).YValues[0]);
+            main.Get<CheckBox>("checkBox_去年同期值").Checked = main.Get<CheckBox>("checkBox_昨日值").Checked = true;
 
             picker.Value = TestDatabase.BaseTime.AddHours(-30);
             Assert.Equal(picker.Value, DataCube.History[0].DataTime);
             Assert.Equal(TestDatabase.GaoerjiFlow(picker.Value), current.Points.Single(p => p.XValue == picker.Value.ToOADate()).YValues[0]);
+            foreach (var shown in new[] { Line(main.Get<Chart>("chart1"), "去年同期值"), Line(main.Get<Chart>("chart2"), "昨日值") })
+                Assert.Equal(picker.Value.AddHours(3).ToOADate(), shown.Points.Last().XValue);
             picker.Value = TestDatabase.BaseTime;
         });
 
@@ -98,6 +101,13 @@ namespace MelleTra.Tests
             var time = "时间: " + TestDatabase.BaseTime.AddHours(-5).ToString("HH:mm");
             Assert.Contains(time, chart1.Titles[0].Text);
             Assert.Contains(time, chart2.Titles[0].Text);
+
+            // chart2's title names the device and property it shows: 覃家岗's outlet pressure is 0.45 in the test rows.
+            main.Get<ComboBox>("comboBox_设备").SelectedItem = "三级供水B泵站";
+            Assert.Equal($"三级供水B泵站 - 出水压力 | 时间: {DataCube.History[0].DataTime:HH:mm}  数值: 0.45", chart2.Titles[0].Text);
+            var property2 = main.Get<ComboBox>("comboBox_属性2");
+            property2.SelectedIndex = 1;
+            Assert.StartsWith($"三级供水B泵站 - {property2.Text} |", chart2.Titles[0].Text);
             main.Get<ComboBox>("comboBox_设备").SelectedItem = "二级供水泵站";
         });
 

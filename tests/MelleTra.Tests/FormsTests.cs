@@ -77,11 +77,15 @@ namespace MelleTra.Tests
             Assert.Equal(1200 + 10 * T.Hour, qin.OutletFlowRate);
             Assert.Same(qin, Find<PropertyGrid>(form, "propertyGrid1").SelectedObject);
             Assert.Same(qin.UnitList[0], Find<PropertyGrid>(form, "propertyGrid2").SelectedObject);
+            // A new date with no node selected shows the station of the reloaded cube.
+            Find<DateTimePicker>(form, "dateTimePicker1").Value = T.AddHours(-30);
+            Assert.Same(Chain(DataCube.History[0]).ThirdLevel.Stations[1], Find<PropertyGrid>(form, "propertyGrid1").SelectedObject);
+            Assert.EndsWith("数据时间:2026-03-09 02:00", form.Text);
 
             var tree = Find<TreeView>(form, "treeView1");
             tree.SelectedNode = All(tree.Nodes).Single(node => node.Text == "深井泵站");
             Assert.Same(Shenjing(DataCube.History[0]), Find<PropertyGrid>(form, "propertyGrid1").SelectedObject);
-            Assert.Equal("节点 - 深井泵站 | 数据时间:2026-03-10 08:00", form.Text);
+            Assert.Equal("节点 - 深井泵站 | 数据时间:2026-03-09 02:00", form.Text);
         });
 
         [Fact]
@@ -215,6 +219,12 @@ namespace MelleTra.Tests
                 var position = (double)cursor.GetType().GetProperty("Position", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cursor);
                 Assert.InRange(DateTime.FromOADate(position), T.AddHours(-20), T);
 
+                // A click on a point names its line, value and time.
+                var (at, area) = (T.AddHours(-12), chart1.ChartAreas[0]);
+                int Pixel(Axis axis, double value) => Enumerable.Range(0, chart1.Width).OrderBy(px => Math.Abs(axis.PixelPositionToValue(px) - value)).First();
+                UI.Raise(chart1, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, Pixel(area.AxisX, at.ToOADate()), Pixel(area.AxisY, TestDatabase.GaoerjiFlow(at)), 0));
+                Assert.Matches($"^(当前值|去年同期值|去年同期均线值): ({TestDatabase.GaoerjiFlow(at):F2}|{TestDatabase.GaoerjiFlow(at) - 1:F2})  时间: {at:yyyy-MM-dd HH:mm}$", label.Text);
+
                 Find<Button>(form, "button2").PerformClick();
                 Assert.Equal("复制成功", label.Text);
                 Assert.Equal(T, DataCube.Future.Plan_A[0].SetTime);
@@ -223,6 +233,9 @@ namespace MelleTra.Tests
                 Find<ComboBox>(form, "comboBox_换车").SelectedItem = "3大1小";
                 Assert.Equal("3大1小", Gaoerji(DataCube.Future.Plan_A[0]).Combo);
                 Assert.True(Gaoerji(DataCube.Future.Plan_A[1]).OutletFlowRate > before);
+                Assert.Equal(Gaoerji(DataCube.Future.Plan_A[1]).OutletFlowRate, chart1.Series["未来计划值"].Points[1].YValues[0]);
+                Find<ComboBox>(form, "comboBox1").SelectedItem = "4大";
+                Assert.Equal(Gaoerji(DataCube.Future.Plan_A[1]).OutletFlowRate, chart1.Series["未来计划值"].Points[1].YValues[0]);
             });
         }
     }
