@@ -740,7 +740,7 @@ namespace MelleTra
             // 
             // textBox0312
             // 
-            textBox0312.Location = new Point(346, 404);
+            textBox0312.Location = new Point(677, 404);
             textBox0312.Multiline = true;
             textBox0312.Name = "textBox0312";
             textBox0312.Size = new Size(88, 26);
@@ -748,7 +748,7 @@ namespace MelleTra
             // 
             // textBox0311
             // 
-            textBox0311.Location = new Point(346, 375);
+            textBox0311.Location = new Point(677, 375);
             textBox0311.Multiline = true;
             textBox0311.Name = "textBox0311";
             textBox0311.Size = new Size(88, 26);
@@ -756,7 +756,7 @@ namespace MelleTra
             // 
             // textBox0310
             // 
-            textBox0310.Location = new Point(346, 346);
+            textBox0310.Location = new Point(677, 346);
             textBox0310.Multiline = true;
             textBox0310.Name = "textBox0310";
             textBox0310.Size = new Size(88, 26);
@@ -764,7 +764,7 @@ namespace MelleTra
             // 
             // textBox0309
             // 
-            textBox0309.Location = new Point(346, 317);
+            textBox0309.Location = new Point(677, 317);
             textBox0309.Multiline = true;
             textBox0309.Name = "textBox0309";
             textBox0309.Size = new Size(88, 26);
@@ -772,7 +772,7 @@ namespace MelleTra
             // 
             // textBox0308
             // 
-            textBox0308.Location = new Point(346, 288);
+            textBox0308.Location = new Point(677, 288);
             textBox0308.Multiline = true;
             textBox0308.Name = "textBox0308";
             textBox0308.Size = new Size(88, 26);
@@ -780,7 +780,7 @@ namespace MelleTra
             // 
             // textBox0307
             // 
-            textBox0307.Location = new Point(346, 259);
+            textBox0307.Location = new Point(677, 259);
             textBox0307.Multiline = true;
             textBox0307.Name = "textBox0307";
             textBox0307.Size = new Size(88, 26);
@@ -788,7 +788,7 @@ namespace MelleTra
             // 
             // textBox0306
             // 
-            textBox0306.Location = new Point(346, 230);
+            textBox0306.Location = new Point(677, 230);
             textBox0306.Multiline = true;
             textBox0306.Name = "textBox0306";
             textBox0306.Size = new Size(88, 26);
@@ -796,7 +796,7 @@ namespace MelleTra
             // 
             // textBox0305
             // 
-            textBox0305.Location = new Point(346, 201);
+            textBox0305.Location = new Point(677, 201);
             textBox0305.Multiline = true;
             textBox0305.Name = "textBox0305";
             textBox0305.Size = new Size(88, 26);
@@ -804,7 +804,7 @@ namespace MelleTra
             // 
             // textBox0304
             // 
-            textBox0304.Location = new Point(346, 172);
+            textBox0304.Location = new Point(677, 172);
             textBox0304.Multiline = true;
             textBox0304.Name = "textBox0304";
             textBox0304.Size = new Size(88, 26);
@@ -812,7 +812,7 @@ namespace MelleTra
             // 
             // textBox0303
             // 
-            textBox0303.Location = new Point(346, 143);
+            textBox0303.Location = new Point(677, 143);
             textBox0303.Multiline = true;
             textBox0303.Name = "textBox0303";
             textBox0303.Size = new Size(88, 26);
@@ -820,7 +820,7 @@ namespace MelleTra
             // 
             // textBox0302
             // 
-            textBox0302.Location = new Point(346, 114);
+            textBox0302.Location = new Point(677, 114);
             textBox0302.Multiline = true;
             textBox0302.Name = "textBox0302";
             textBox0302.Size = new Size(88, 26);
@@ -828,7 +828,7 @@ namespace MelleTra
             // 
             // textBox0301
             // 
-            textBox0301.Location = new Point(346, 85);
+            textBox0301.Location = new Point(677, 85);
             textBox0301.Multiline = true;
             textBox0301.Name = "textBox0301";
             textBox0301.Size = new Size(88, 26);
