@@ -81,11 +81,12 @@ namespace MelleTra.Models
             set
             {
                 // Both sub-pools get the same value, so their History-mode average reads back as
-                // that value.
+                // that value. The pool keeps it too, as a plan's first slice reads its own level.
                 if (GaoErji1 != null && GaoErji2 != null)
                 {
                     GaoErji1.LiquidLevel = value;
                     GaoErji2.LiquidLevel = value;
+                    base.LiquidLevel = value;
                 }
                 else
                 {
