@@ -86,8 +86,10 @@ namespace MelleTra.Tests
         {
             var (chart1, chart2) = (main.Get<Chart>("chart1"), main.Get<Chart>("chart2"));
             main.Get<ComboBox>("comboBox_设备").SelectedItem = "一级供水泵站";
+            File.Delete(@"C:\temp\MA_Debug.log");
             foreach (var box in new[] { "checkBox_昨日值", "checkBox_去年同期值", "checkBox_去年同期均线", "checkBok_MA均线" })
                 main.Get<CheckBox>(box).Checked = true;
+            Assert.False(File.Exists(@"C:\temp\MA_Debug.log"));
             foreach (var name in new[] { "当前值", "昨日值", "去年同期值", "去年同期均线值", "MA均线" })
                 Assert.NotEmpty(Line(chart1, name).Points);
             Assert.NotEmpty(Line(chart2, "昨日值").Points);
@@ -172,24 +174,36 @@ namespace MelleTra.Tests
                 MainWindow.Click(main.Get<Button>("button1"));
                 Assert.True(Enumerable.Range(0, 24).Select(i => Gaoerji(DataCube.Future.Plan_F[i]).Combo).Distinct().Count() > 1);
                 Assert.All(Enumerable.Range(0, 24), i => Assert.True(((Station_Shenjing_PLC_1)Shenjing(DataCube.Future.Plan_F[i]).PLC_01).IsScheduleSuccessful));
+                // A level and a demand finer than the grid shows them.
+                (Chain(DataCube.Future.Plan_F[0]).WaterPools.GaoErji0.LiquidLevel, Chain(DataCube.Future.Plan_F[5]).ThirdLevel.Stations[1].ZoneWaterUsage) = (2.456, 1234.4);
                 MainWindow.Click(main.Get<Button>("button4"));
                 Assert.Equal(24, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
                 Assert.Equal(Shenjing(DataCube.Future.Plan_F[3]).UnitList.Count(u => u.IsRunning), grid.Rows[3].Cells["一级供水台数"].Value);
             });
-            // 修改 with nothing edited writes back what the plan holds and changes nothing.
+            // 修改 with nothing edited writes back what the plan holds and changes nothing, not even
+            // the digits the grid rounds away.
             var schedule = () => Enumerable.Range(0, 24).Select(i => (Shenjing(DataCube.Future.Plan_F[i]).Combo, Gaoerji(DataCube.Future.Plan_F[i]).Combo,
-                Math.Round(Chain(DataCube.Future.Plan_F[i]).WaterPools.GaoErji0.LiquidLevel, 2))).ToList();
+                Chain(DataCube.Future.Plan_F[i]).WaterPools.GaoErji0.LiquidLevel, Chain(DataCube.Future.Plan_F[i]).ThirdLevel.Stations[1].ZoneWaterUsage)).ToList();
             var unedited = schedule();
             UI.DismissingMessageBoxes(() => MainWindow.Click(main.Get<Button>("button3")));
             Assert.Equal(unedited, schedule());
+            // A slice without a group has no row, so the rows after it still go to their own slices;
+            // text that is no level changes nothing; the first hour keeps the level typed for it.
+            var group = DataCube.Future.Plan_F[1].Group;
             UI.Run(() =>
             {
-                grid.Rows[3].Cells["二级供水工况"].Value = "1大";
-                grid.Rows[3].Cells["控制点☆"].Value = true;
+                DataCube.Future.Plan_F[1].Group = null;
+                MainWindow.Click(main.Get<Button>("button2"));
+                grid.Rows[2].Cells["二级供水工况"].Value = "1大";
+                grid.Rows[2].Cells["控制点☆"].Value = true;
+                grid.Rows[2].Cells["二级供水清水池水位"].Value = "abc";
+                grid.Rows[0].Cells["二级供水清水池水位"].Value = "2.50";
             });
-            UI.DismissingMessageBoxes(() => MainWindow.Click(main.Get<Button>("button3")));
+            try { UI.DismissingMessageBoxes(() => MainWindow.Click(main.Get<Button>("button3"))); }
+            finally { DataCube.Future.Plan_F[1].Group = group; }
             Assert.Equal("1大", Gaoerji(DataCube.Future.Plan_F[3]).Combo);
             Assert.True(Shenjing(DataCube.Future.Plan_F[3]).PLC_02.IsControlPoint);
+            Assert.Equal(2.5, Chain(DataCube.Future.Plan_F[0]).WaterPools.GaoErji0.LiquidLevel);
         }
 
         [Fact]

@@ -69,8 +69,9 @@ namespace MelleTra.Forms.Form116
                 Station_Shenjing_PLC_2 plc2 = station1?.PLC_02 as Station_Shenjing_PLC_2;
                 // Values must follow the column order added above. Missing numbers show as 0 or
                 // "0.00", costs and levels are F2 strings, and the price is an F4 string. The mode
-                // and control-point flags stay null when there is no PLC object.
-                dataGridView1.Rows.Add(
+                // and control-point flags stay null when there is no PLC object. The row's Tag holds
+                // its slice index, as skipped slices leave rows and slices apart.
+                int rowIndex = dataGridView1.Rows.Add(
                     timeSlice.DataTime.ToString("HH:mm"),
                     station1?.OutletFlowRate ?? 0,
                     (int)(station1?.RunningUnits ?? 0), plc2?.TargetTotalCount != null ? ((double)plc2.TargetTotalCount).ToString("F0") : "0",
@@ -91,6 +92,7 @@ namespace MelleTra.Forms.Form116
                         ? ((double)plc2.CurrentElectricityPrice).ToString("F4")
                         : "0.00"
                 );
+                dataGridView1.Rows[rowIndex].Tag = i;
             }
 
             dataGridView1.AutoResizeColumns();
@@ -124,14 +126,15 @@ namespace MelleTra.Forms.Form116
             TimeManager scheme = DataCube.Future.Plan_F;
             if (scheme == null) return;
 
-            // Rows are matched to slices by position, so row i is written to slice i. The same
-            // 24-hour and slice-count limits as the fill apply.
+            // Each row is written to the slice whose index the fill stored in its Tag; a row without
+            // one, such as the new-row line, is skipped. The same 24-hour and slice-count limits as
+            // the fill apply.
             for (int i = 0; i < dataGridView1.Rows.Count && i < 24 && i < scheme.SliceCount; i++)
             {
                 var row = dataGridView1.Rows[i];
-                if (row == null) continue;
+                if (row?.Tag is not int sliceIndex) continue;
 
-                BaseTimeSlice timeSlice = scheme[i];
+                BaseTimeSlice timeSlice = scheme[sliceIndex];
                 if (timeSlice == null) continue;
 
                 Station_Shenjing station1 = timeSlice.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0] as Station_Shenjing;
@@ -148,11 +151,11 @@ namespace MelleTra.Forms.Form116
                 if (plc2 == null) continue;
 
 
-                // A null or DBNull cell leaves the plan value unchanged. Convert.ToBoolean also
-                // accepts "True" or "False" strings typed into the cell.
+                // A null or DBNull cell, or text that does not parse, leaves the plan value
+                // unchanged. "True" or "False" strings typed into the cell are accepted.
                 object lvVal = row.Cells["计算模式"]?.Value;
-                if (lvVal != null && lvVal != DBNull.Value)
-                    plc2.IsAutoMode =Convert.ToBoolean(lvVal);
+                if (lvVal != null && lvVal != DBNull.Value && TryReadCell(lvVal, out bool autoMode))
+                    plc2.IsAutoMode = autoMode;
 
 
 
@@ -163,25 +166,41 @@ namespace MelleTra.Forms.Form116
 
                 // 二级供水清水池水位
                 object gaoErjiPoolVal = row.Cells["二级供水清水池水位"]?.Value;
-                // This cell was filled as an F2 string, so the level written back is that
-                // two-decimal text, parsed with the current culture.
-                if (gaoErjiPool != null && gaoErjiPoolVal != null && gaoErjiPoolVal != DBNull.Value)
-                    gaoErjiPool.LiquidLevel = Convert.ToDouble(gaoErjiPoolVal);
+                // This cell was filled as an F2 string. Only an edited level is written back,
+                // parsed with the current culture, so an unedited cell keeps the precise level.
+                if (gaoErjiPool != null && gaoErjiPoolVal != null && gaoErjiPoolVal != DBNull.Value
+                    && gaoErjiPoolVal.ToString() != gaoErjiPool.LiquidLevel.ToString("F2") && TryReadCell(gaoErjiPoolVal, out double poolLevel))
+                    gaoErjiPool.LiquidLevel = poolLevel;
 
                 object controlLevel = row.Cells["控制点水位☆"]?.Value;
-                if (controlLevel != null && controlLevel != DBNull.Value)
-                    plc2.ControlPointLevel = Convert.ToDouble(controlLevel);
+                if (controlLevel != null && controlLevel != DBNull.Value && TryReadCell(controlLevel, out double controlPointLevel))
+                    plc2.ControlPointLevel = controlPointLevel;
 
                 object isControlPoint = row.Cells["控制点☆"]?.Value;
-                if (isControlPoint != null && isControlPoint != DBNull.Value)
-                    plc2.IsControlPoint = Convert.ToBoolean(isControlPoint);
+                if (isControlPoint != null && isControlPoint != DBNull.Value && TryReadCell(isControlPoint, out bool controlPoint))
+                    plc2.IsControlPoint = controlPoint;
 
+                // The demand was shown rounded to F0, so likewise only an edited demand is written.
                 object target3 = row.Cells["三级供水B需水量"]?.Value;
-                if (station3 != null && target3 != null && target3 != DBNull.Value)
-                    station3.ZoneWaterUsage = Convert.ToDouble(target3);
+                if (station3 != null && target3 != null && target3 != DBNull.Value
+                    && target3.ToString() != station3.ZoneWaterUsage.ToString("F0") && TryReadCell(target3, out double demand))
+                    station3.ZoneWaterUsage = demand;
             }
             // This is shown whenever the loop ends, even if every row was skipped.
             MessageBox.Show("已写入设备树");
+        }
+
+        /// <summary>A cell as the fill left it, or text typed into it that parses.</summary>
+        private static bool TryReadCell(object value, out double number)
+        {
+            if (value is double filled) { number = filled; return true; }
+            return double.TryParse(Convert.ToString(value), out number);
+        }
+
+        private static bool TryReadCell(object value, out bool flag)
+        {
+            if (value is bool filled) { flag = filled; return true; }
+            return bool.TryParse(Convert.ToString(value), out flag);
         }
 
         // ======================= 颜色常量 =======================
