@@ -156,10 +156,9 @@ namespace MelleTra.DataLoader
         /// <summary>加载v_高二级_全局工况点视图数据（无记录限制）</summary>
         private static void Load高二级全局工况点()
         {
-            // AppendAllText creates the file but not the folder. If C:\temp does not exist, both
-            // the first write and the write in the catch block throw, and that exception leaves
-            // this method and stops LoadAllViews.
-            string logFile = @"C:\temp\LoadViewLog.txt";
+            // AppendAllText creates the file but not the folder, so the log goes to the user's
+            // temporary folder, which always exists.
+            string logFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LoadViewLog.txt");
             try
             {
                 System.IO.File.AppendAllText(logFile, $"[{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}] 开始加载 v_高二级_全局工况点" + Environment.NewLine);

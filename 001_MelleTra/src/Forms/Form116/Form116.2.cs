@@ -49,20 +49,20 @@ namespace MelleTra.Forms.Form116
 
         private void LoadChart1CurrentCharts()
         {
-            // A series counts as shown only while it holds points. When the property changes, only
-            // shown series are reloaded, so series the user cleared stay empty. A shown series
-            // whose last load found no points is also skipped.
-            if (chart1.Series["当前值"].Points.Count > 0)
+            // A series counts as shown while its checkbox is checked. When the property changes,
+            // only shown series are reloaded, so series the user cleared stay empty, and a shown
+            // series whose last load found no points is loaded again.
+            if (checkBox_当前值.Checked)
                 LoadChart1CurrentValueData();
-            if (chart1.Series["昨日值"].Points.Count > 0)
+            if (checkBox_昨日值.Checked)
                 LoadChart1YesterdayValueData();
-            if (chart1.Series["去年同期均线值"].Points.Count > 0)
+            if (checkBox_去年同期均线.Checked)
                 LoadChart1YearOnYearAverageData();
-            if (chart1.Series["去年同期值"].Points.Count > 0)
+            if (checkBox_去年同期值.Checked)
                 LoadChart1YearOnYearSameDayData();
-            if (chart1.Series["未来计划值"].Points.Count > 0)
+            if (checkBox_未来计划.Checked)
                 LoadChart1FuturePlanData();
-            if (chart1.Series["MA均线"].Points.Count > 0)
+            if (checkBok_MA均线.Checked)
                 LoadChart1MAData();
         }
 
@@ -89,7 +89,7 @@ namespace MelleTra.Forms.Form116
                     var dev = DeviceResolver.GetDevice(comboBox_设备.Text, s);
                     bool ok = MelleTra.DataResolver.PropertyResolver.TryGetValue(dev, comboBox_属性1.Text, out double v);
                     string debugInfo = $"时间: {s.DataTime:MM-dd HH:mm}, 成功: {ok}, 值: {v}";
-                    File.AppendAllText(@"C:\temp\MA_Debug.log", debugInfo + "\r\n");
+                    System.Diagnostics.Debug.WriteLine(debugInfo);
                     return v;
                 });
                 chart1.Series["MA均线"].Points.AddXY(slice.DataTime, Ma2Value);
@@ -101,7 +101,7 @@ namespace MelleTra.Forms.Form116
                     MelleTra.DataResolver.PropertyResolver.TryGetValue(currentDev, comboBox_属性1.Text, out currentValue);
 
                 string comparison = $"=== {slice.DataTime:MM-dd HH:mm} === 当前值: {currentValue:F2}, MA2值: {Ma2Value:F2}";
-                File.AppendAllText(@"C:\temp\MA_Debug.log", comparison + "\r\n\r\n");
+                System.Diagnostics.Debug.WriteLine(comparison);
             }
 
             SetChart1AxisRange();
