@@ -103,7 +103,7 @@ namespace MelleTra.Forms
             try
             {
                 ApplyPlan0ComboAndPredictOutlet();
-                if (chart1.Series["未来计划值"].Points.Count > 0)
+                if (checkBox_未来计划.Checked)
                     LoadChart1FuturePlanData();
             }
             catch (Exception ex)
@@ -183,20 +183,20 @@ namespace MelleTra.Forms
         }
 
         /// <summary>
-        /// Reloads only series that already hold points. Unchecked series were cleared by their
-        /// checkbox handlers, so they stay empty.
+        /// Reloads the series whose checkboxes are checked, even one whose last load found no
+        /// points. Unchecked series were cleared by their checkbox handlers, so they stay empty.
         /// </summary>
         private void LoadChart1CurrentCharts()
         {
-            if (chart1.Series["当前值"].Points.Count > 0)
+            if (checkBox_当前值.Checked)
                 LoadChart1CurrentValueData();
-            if (chart1.Series["昨日值"].Points.Count > 0)
+            if (checkBox_昨日值.Checked)
                 LoadChart1YesterdayValueData();
-            if (chart1.Series["去年同期均线值"].Points.Count > 0)
+            if (checkBox_去年同期均线.Checked)
                 LoadChart1YearOnYearAverageData();
-            if (chart1.Series["去年同期值"].Points.Count > 0)
+            if (checkBox_去年同期值.Checked)
                 LoadChart1YearOnYearSameDayData();
-            if (chart1.Series["未来计划值"].Points.Count > 0)
+            if (checkBox_未来计划.Checked)
                 LoadChart1FuturePlanData();
         }
 
@@ -511,7 +511,7 @@ namespace MelleTra.Forms
         private void comboBox_属性2_SelectedIndexChanged(object sender, EventArgs e)
         {
             LoadChart2CurrentValueData();
-            if (chart2.Series["昨日值"].Points.Count > 0)
+            if (checkBox_昨日值.Checked)
                 LoadChart2YesterdayPressureData();
         }
 
@@ -646,7 +646,7 @@ namespace MelleTra.Forms
             textBox1.Text = $"Plan_A[0].Combo = {plan0StationCheck?.Combo ?? "null"}\r\nPlan_A[1].Combo = {plan1StationCheck?.Combo ?? "null"}";
             var station = DataCube.Future?.Plan_A?[1]?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0];
             station?.UpdateStationData();
-            if (chart1.Series["未来计划值"].Points.Count > 0)
+            if (checkBox_未来计划.Checked)
                 LoadChart1FuturePlanData();
         }
 

@@ -127,7 +127,7 @@ namespace MelleTra.Forms.Form116
         {
             BaseTimeSlice slice = DataCube.Future.Plan_A[1];
             BaseTimeSlice slice_a = DataCube.Future.Plan_A[0];
-            if (slice == null || slice_a == null) return "Plan_A[1]\n无数据";
+            if (slice == null || slice_a == null) return "Plan_A[1]\r\n无数据";
 
             try
             {
@@ -135,7 +135,7 @@ namespace MelleTra.Forms.Form116
                 Station_Shenjing station1 = slice_a?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0] as Station_Shenjing;
                 Station_Gaoerji station_a = slice_a?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0] as Station_Gaoerji;
                 PumpStationChain chain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
-                if (station == null) return "Plan_A[1]\n未找到高二级泵站";
+                if (station == null) return "Plan_A[1]\r\n未找到高二级泵站";
 
                 string timeStr = slice.DataTime.ToString("HH:mm");
 
@@ -152,7 +152,7 @@ namespace MelleTra.Forms.Form116
             }
             catch (Exception ex)
             {
-                return $"Plan_A[1]\n数据错误: {ex.Message}";
+                return $"Plan_A[1]\r\n数据错误: {ex.Message}";
             }
         }
 

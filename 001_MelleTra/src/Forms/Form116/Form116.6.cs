@@ -333,6 +333,8 @@ public partial class Form116 : Form
         // A missing slice or unit is painted with StoppedColor.
         label.BackColor = 机组数据?.IsRunning == true ? RunningColor : StoppedColor;
         label.ForeColor = Color.White;
+        // The grid is redrawn so that a selected unit or station shows the state just toggled.
+        RefreshPropertyGrid();
     }
 
     /// <summary>
@@ -625,13 +627,15 @@ public partial class Form116 : Form
 
     // --- Focus Change 视觉反馈方法 ---
 
-    private static Image FocusBlueImage => (Image)resources.GetObject("panel5.BackgroundImage") ?? CreateDefaultBlueImage();
+    private static Image _focusBlueImage, _focusGrayImage;
+    private static Image FocusBlueImage => _focusBlueImage ??= (Image)resources.GetObject("panel5.BackgroundImage") ?? CreateDefaultBlueImage();
     /// <summary>
-    /// Both properties call GetObject on every read. A missing resource falls back to a new 50x50
-    /// solid bitmap each time. A resource that is not an Image throws InvalidCastException, which
+    /// Both properties read their image once and hand the same one out after that, so the panels
+    /// share two images however often the focus moves. A missing resource falls back to a 50x50
+    /// solid bitmap. A resource that is not an Image throws InvalidCastException, which
     /// SetFocusBackground catches.
     /// </summary>
-    private static Image FocusGrayImage => (Image)resources.GetObject("panel6.BackgroundImage") ?? CreateDefaultGrayImage();
+    private static Image FocusGrayImage => _focusGrayImage ??= (Image)resources.GetObject("panel6.BackgroundImage") ?? CreateDefaultGrayImage();
 
     private static Image CreateDefaultBlueImage()
     {
@@ -774,7 +778,7 @@ public partial class Form116 : Form
         Initialization.DataCube_Initializer.FullDataInitialize(dateTimePicker_基准时间.Value);
         LoadChart1CurrentCharts();
         LoadChart2CurrentCharts();
-        if (chart2.Series["昨日值"].Points.Count > 0)
+        if (checkBox_昨日值.Checked)
             LoadChart2YesterdayPressureData();
         LoadPropertyGrid1();
         if (tabControl1.SelectedIndex == 1)
