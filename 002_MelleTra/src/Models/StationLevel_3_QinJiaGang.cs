@@ -393,8 +393,8 @@ namespace MelleTra.Models
 
         /// <summary>
         /// These maps are static, keyed by slice index and never cleared here, so they outlive a
-        /// single run. At the start slice, a value an earlier run stored for that same index is
-        /// used instead of OriginalCombo and OriginalEndPressure.
+        /// single run. At the start slice, the value an earlier run stored for the slice before it
+        /// is used instead of OriginalCombo and OriginalEndPressure.
         /// </summary>
         private static readonly Dictionary<int, string> _sliceLastComboMap = new Dictionary<int, string>();//指定切片当前工况在方案C中发生替换，记录于此，供下一切片匹配历史工况
 
@@ -452,8 +452,8 @@ namespace MelleTra.Models
                     double useLastPressure;
                     if (i == startIndex)
                     {
-                        useLastCombo = _sliceLastComboMap.ContainsKey(i) ? _sliceLastComboMap[i] : pumpStationChains_ThirdLevel.OriginalCombo;
-                        useLastPressure = _sliceLastPressureMap.ContainsKey(i) ? _sliceLastPressureMap[i] : pumpStationChains_ThirdLevel.OriginalEndPressure;
+                        useLastCombo = _sliceLastComboMap.ContainsKey(i - 1) ? _sliceLastComboMap[i - 1] : pumpStationChains_ThirdLevel.OriginalCombo;
+                        useLastPressure = _sliceLastPressureMap.ContainsKey(i - 1) ? _sliceLastPressureMap[i - 1] : pumpStationChains_ThirdLevel.OriginalEndPressure;
                     }
                     else
                     {
@@ -490,8 +490,10 @@ namespace MelleTra.Models
                         {
                             // A negative result means the transition table has no row. End
                             // pressure then keeps whatever value the slice already had, and
-                            // matching below still runs on it.
-                            double 转折后压力 = pumpStationChains_ThirdLevel.CalculateEndPressure_1(useLastCombo, 当前工况, useLastPressure);
+                            // matching below still runs on it. Holding the previous hour's combo
+                            // is no switch: the end pressure carries over.
+                            double 转折后压力 = useLastCombo == 当前工况 ? useLastPressure
+                                : pumpStationChains_ThirdLevel.CalculateEndPressure_1(useLastCombo, 当前工况, useLastPressure);
                             if (转折后压力 >= 0)
                             {
                                 pumpStationChains_ThirdLevel.EndPressure = 转折后压力;

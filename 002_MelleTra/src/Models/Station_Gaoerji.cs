@@ -672,7 +672,7 @@ namespace MelleTra.Models
         /// <summary>
         /// These caches are static and keyed only by slice index. They are shared by every instance
         /// and survive between runs, so a rerun starting at slice i predicts from whatever combo
-        /// and pressure an earlier run stored for i.
+        /// and pressure an earlier run stored for the slice before it, i - 1.
         /// </summary>
         private static readonly Dictionary<int, string> _sliceLastComboMap_B = new Dictionary<int, string>();
         private static readonly Dictionary<int, double> _sliceLastPressureMap_B = new Dictionary<int, double>();
@@ -758,10 +758,10 @@ namespace MelleTra.Models
                     if (i == currentStationIndex)
                     {
                         // 起始：优先使用保存的历史工况，否则使用原始工况
-                        if (_sliceLastComboMap_B.ContainsKey(i))
+                        if (_sliceLastComboMap_B.ContainsKey(i - 1))
                         {
-                            predictFromCombo = _sliceLastComboMap_B[i];
-                            predictFromPressure = _sliceLastPressureMap_B[i];
+                            predictFromCombo = _sliceLastComboMap_B[i - 1];
+                            predictFromPressure = _sliceLastPressureMap_B[i - 1];
                         }
                         else
                         {
@@ -916,10 +916,10 @@ namespace MelleTra.Models
                     if (i == currentStationIndex)
                     {
                         // 起始：优先使用保存的历史工况，否则使用原始工况
-                        if (_sliceLastComboMap.ContainsKey(i))
+                        if (_sliceLastComboMap.ContainsKey(i - 1))
                         {
-                            predictFromCombo = _sliceLastComboMap[i];
-                            predictFromPressure = _sliceLastPressureMap[i];
+                            predictFromCombo = _sliceLastComboMap[i - 1];
+                            predictFromPressure = _sliceLastPressureMap[i - 1];
                         }
                         else
                         {
