@@ -100,6 +100,51 @@ namespace MelleTra.Tests
             double start = Gaoerji(plan[2]).EndPressure;
             Assert.Equal(CalculateFutureData_Gaoerji_EndPressure.Get高二级初始末端压力("2大", plan[2].DataTime.Hour), start);
             Assert.Equal(start, Gaoerji(plan[3]).EndPressure);
+
+            // A second change on the start slice switches from the hour before it, not from its own first change.
+            (Gaoerji(plan[2]).OriginalCombo, Gaoerji(plan[2]).OriginalEndPressure) = ("2大", 0.015);
+            Gaoerji(plan[2]).UpdateStationData();
+            Gaoerji(plan[3]).Combo = "3大";
+            Assert.Equal(0.03, Gaoerji(plan[3]).EndPressure);
+            Gaoerji(plan[3]).Combo = "2大1小";
+            Assert.Equal(0.01, Gaoerji(plan[3]).EndPressure);
+        }
+
+        [Fact]
+        public void PlanCSwitchesQinJiaGangFromTheHourBeforeAndHoldsAHeldCombo()
+        {
+            FreshCube();
+            var plan = DataCube.Future.Plan_C;
+            StationLevel_3_QinJiaGang Qin(int i) => (StationLevel_3_QinJiaGang)Chain(plan[i]).ThirdLevel.Stations[1];
+            for (int i = 0; i < 8; i++)
+            {
+                var qin = Qin(i);
+                for (int unit = 0; unit < 4; unit++) qin.UnitList[unit].IsRunning = unit < 2;
+                (qin.OriginalCombo, qin.OriginalEndPressure, qin.EndFlowRate) = ("1大1小", 0.20, 300);
+            }
+            Qin(3).UpdateStationData();
+            Qin(4).Combo = "1大";
+            Qin(4).Combo = "1小";
+            // 1大1小 → 1小 from 0.20 gives 0.19; the later hours now hold 1小 at that pressure.
+            Assert.Equal(0.19, Qin(4).EndPressure);
+            Qin(5).UpdateStationData();
+            Assert.Equal(0.19, Qin(5).EndPressure);
+        }
+
+        [Fact]
+        public void SchedulingAndSliceEditsRefuseWhatTheyCannotHold()
+        {
+            DataCube.Reinitialize(BaseTime, 144, 48);
+            // History[60] lies past Plan_F's 48 hours: nothing to schedule.
+            var (plc1, plc2) = ((Station_Shenjing_PLC_1)Shenjing(DataCube.History[60]).PLC_01, (Station_Shenjing_PLC_2)Shenjing(DataCube.History[60]).PLC_02);
+            plc1.执行分时电价智能排班();
+            plc2.执行分时电价智能排班();
+            Assert.False(plc1.IsScheduleSuccessful || plc2.IsScheduleSuccessful);
+
+            var plan = DataCube.Future.Plan_A;
+            Assert.False(plan.TryUpdateSliceEndTime(2, plan.GetBaseSlice(3).EndTime, out var error));
+            Assert.NotEmpty(error);
+            Assert.True(plan.GetBaseSlice(3).SetTime < plan.GetBaseSlice(3).EndTime);
         }
 
         [Fact]

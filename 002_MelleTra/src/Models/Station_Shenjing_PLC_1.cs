@@ -150,6 +150,14 @@ namespace MelleTra.Models
             // The fractional part of RegulatingTarget is dropped, so 3.9 gives 3 slices.
             int 控制步长 = (int)RegulatingTarget;
             List<SliceScheduleContext> 排班列表 = 创建基础排班(当前索引, 控制步长);
+            // A step below 1, an index at or past the plan's end, or a window whose slices all
+            // lack a group leaves nothing to schedule.
+            if (排班列表.Count == 0)
+            {
+                IsScheduleSuccessful = false;
+                ScheduleMessage = "排班失败 | 调控窗口内无可排班切片";
+                return;
+            }
             创建电价排班(排班列表, MaxUnitLimit);
 
             // Only the first slice's count is applied now. Later slices only shape the tariff

@@ -247,6 +247,14 @@ namespace MelleTra.Models
             // The horizon length is truncated, so 4.7 gives 4 slices.
             int 步长 = (int)RegulatingTarget;
             List<SliceScheduleContext> 排班列表 = 创建基础排班(当前索引, 步长);
+            // A step below 1, an index at or past the plan's end, or a horizon whose slices all
+            // lack a group leaves nothing to schedule.
+            if (排班列表.Count == 0)
+            {
+                IsScheduleSuccessful = false;
+                ScheduleMessage = "排班失败 | 调控窗口内无可排班切片";
+                return;
+            }
             创建电价排班(排班列表, MaxUnitLimit);
 
             var 最终首片 = 排班列表[0];

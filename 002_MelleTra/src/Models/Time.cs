@@ -412,6 +412,14 @@ namespace MelleTra.Models
                 return false;
             }
 
+            // 校验：下一时段的设定时间随之后移，不能晚于或等于它的结束时间
+            var followingSlice = sliceNumber < SliceCount ? GetBaseSlice(sliceNumber + 1) : null;
+            if (followingSlice != null && newEndTime >= followingSlice.EndTime)
+            {
+                errorMessage = "结束时间不能晚于或等于下一时段的结束时间";
+                return false;
+            }
+
             // 执行更新
             targetSlice.EndTime = newEndTime;
 
