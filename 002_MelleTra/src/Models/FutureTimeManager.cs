@@ -161,11 +161,8 @@ namespace MelleTra.Models
         /// </summary>
         public List<string> GetAllPlanNames()
         {
-            // Built from the fixed letters A to Z, not from Plans, so plans created under other
-            // names are not listed.
-            var names = new List<string>();
-            for (char c = 'A'; c <= 'Z'; c++)
-                names.Add($"Plan_{c}");
+            // Read from Plans, so plans created under other names are listed after Plan_A to Plan_Z.
+            var names = new List<string>(Plans.Keys);
             return names;
         }
     }

@@ -401,9 +401,9 @@ namespace MelleTra.Models
         {
             get
             {
-                // This returns 0 when no running unit has a rated flow. For example, rated 4000
-                // and outlet 3500 give about 1.14.
-                if (RunningRatedFlow <= 0) return 0;
+                // This returns 0 when no running unit has a rated flow or the outlet reads 0. For
+                // example, rated 4000 and outlet 3500 give about 1.14.
+                if (RunningRatedFlow <= 0 || OutletFlowRate == 0) return 0;
                 return RunningRatedFlow / OutletFlowRate;
             }
         }
