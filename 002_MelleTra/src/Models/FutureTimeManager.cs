@@ -162,8 +162,7 @@ namespace MelleTra.Models
         public List<string> GetAllPlanNames()
         {
             // Read from Plans, so plans created under other names are listed after Plan_A to Plan_Z.
-            var names = new List<string>(Plans.Keys);
-            return names;
+            return new List<string>(Plans.Keys);
         }
     }
 }
