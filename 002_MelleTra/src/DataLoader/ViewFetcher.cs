@@ -26,8 +26,8 @@ namespace MelleTra.DataLoader
             Load高二级泵特性();
             Load高二级管网阻力();
             // Unlike the other loaders, this one catches its own exceptions and only logs them to
-            // a file. A failure here does not stop the loaders after it, and the flag below is
-            // still set even if this cache stays empty.
+            // a file. A failure here does not stop the loaders after it, but it leaves the flag
+            // below false, so the next call loads again.
             Load高二级全局工况点();
             
             // 加载泵特征曲线数据
@@ -46,8 +46,8 @@ namespace MelleTra.DataLoader
             
             // Reached only if no loader threw. If conn.Open or ExecuteReader fails in any loader,
             // the caches loaded before it stay filled, the ones after it are left untouched, and
-            // this flag stays false.
-            _viewsLoaded = true;
+            // this flag stays false. It also stays false when 全局工况点 failed to load.
+            _viewsLoaded = !_全局工况点加载失败;
         }
         
         // 数据库连接字符串
@@ -55,6 +55,9 @@ namespace MelleTra.DataLoader
         
         // 标记视图是否已经加载
         private static bool _viewsLoaded = false;
+
+        // 标记全局工况点上次加载是否失败
+        private static bool _全局工况点加载失败 = false;
         
         /// <summary>从数据库加载v_高二级_泵特性视图数据</summary>
         private static void Load高二级泵特性()
@@ -159,6 +162,7 @@ namespace MelleTra.DataLoader
             // AppendAllText creates the file but not the folder, so the log goes to the user's
             // temporary folder, which always exists.
             string logFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LoadViewLog.txt");
+            _全局工况点加载失败 = false;
             try
             {
                 System.IO.File.AppendAllText(logFile, $"[{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}] 开始加载 v_高二级_全局工况点" + Environment.NewLine);
@@ -221,7 +225,8 @@ namespace MelleTra.DataLoader
             {
                 // Catches failures of the whole load, including conn.Open and the query. They are
                 // logged and not rethrown, so the cache may be empty or partly filled when this
-                // method returns.
+                // method returns; the failure flag makes LoadAllViews load again next time.
+                _全局工况点加载失败 = true;
                 System.IO.File.AppendAllText(logFile, $"[错误] {ex.Message}" + Environment.NewLine);
                 System.IO.File.AppendAllText(logFile, $"[堆栈] {ex.StackTrace}" + Environment.NewLine);
             }

@@ -53,21 +53,21 @@ public static class DeviceResolver
         ["一级加压站"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel,
         ["二级加压站"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel,
         ["三级加压站"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel,
-        ["城市供水链"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0],
+        ["城市供水链"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0],
 
-        ["管网监测"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.PipeNetwork,
+        ["管网监测"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.PipeNetwork,
 
-        ["清水池集合"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools,
+        ["清水池集合"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools,
 
-        ["二级供水清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.GaoErji0,
-        ["二级供水1#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.GaoErji1,
-        ["二级供水2#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.GaoErji2,
+        ["二级供水清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0,
+        ["二级供水1#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji1,
+        ["二级供水2#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji2,
 
-        ["三级供水B清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.QinJiaGang,
-        ["三级供水C清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.LiShuwan0,
-        ["三级供水C1#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.LiShuwan1,
-        ["三级供水C2#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.LiShuwan2,
-        ["三级虚拟清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain[0]?.WaterPools?.ThirdLevel0,
+        ["三级供水B清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.QinJiaGang,
+        ["三级供水C清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.LiShuwan0,
+        ["三级供水C1#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.LiShuwan1,
+        ["三级供水C2#清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.LiShuwan2,
+        ["三级虚拟清水池"] = s => s?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0,
 
     };
 

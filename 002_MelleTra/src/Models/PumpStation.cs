@@ -51,10 +51,12 @@ namespace MelleTra.Models
         {
             get
             {
-                // This adds the outlet flow of first-level station [0] in the next slice,
-                // whichever station this one is. It adds 0 when there is no next slice or no such
-                // station.
-                return OutletFlowRate + (GetCurrentSlice(SliceIndex + 1)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.OutletFlowRate ?? 0);
+                // This adds the outlet flow of the station with this one's name in the next slice.
+                // It adds 0 when there is no next slice or no such station.
+                var chain = GetCurrentSlice(SliceIndex + 1)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
+                var next = new[] { chain?.FirstLevel, chain?.SecondLevel, chain?.ThirdLevel }
+                    .SelectMany(level => level?.Stations ?? new List<PumpStation>()).FirstOrDefault(s => s?.StationName == StationName);
+                return OutletFlowRate + (next?.OutletFlowRate ?? 0);
             }
         }
         [DisplayName("出水压力")]
