@@ -16,8 +16,9 @@ namespace MelleTra
         {
             // Slot 2's start time goes in the box because pressing Enter writes back to slot 2.
             textBox1.Text = DataCube.Future.Plan_A.GetBaseSlice(2)?.SetTime.ToString("HH:mm");
-            // Group name comes from slot 1 and everything else from slot 2. A null level prints as
-            // blank text, but an empty list still throws at [0].
+            // Group name comes from slot 1 and the company, factory and deep-well details from slot 2;
+            // the interval and time lines read the slot each names. A null level prints as blank text,
+            // but an empty list still throws at [0].
             textBox2.Text = $"{DataCube.Future.Plan_A.GetBaseSlice(1)?.Group?.Name}-{DataCube.Future.Plan_A.GetBaseSlice(2)?.Group?.CompanyList?[0]?.Name}-{DataCube.Future.Plan_A.GetBaseSlice(2)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.WaterFactoryName}-{DataCube.Future.Plan_A.GetBaseSlice(2)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.UnitList?[0]?.IsRunning}-{Environment.NewLine}深井泵站总台数: {DataCube.Future.Plan_A.GetBaseSlice(2)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.UnitList?.Count}{Environment.NewLine}计划泵站总台数: {DataCube.Future.Plan_A.GetBaseSlice(2)?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.RunningUnits}{Environment.NewLine}间隔时间: 第1时段={DataCube.Future.Plan_A.GetBaseSlice(1)?.IntervalMinutes}分钟, " + $"第2时段={DataCube.Future.Plan_A.GetBaseSlice(2)?.IntervalMinutes}分钟, " +$"第3时段={DataCube.Future.Plan_A.GetBaseSlice(3)?.IntervalMinutes}分钟{Environment.NewLine}第二时段开始时间: {DataCube.Future.Plan_A.GetBaseSlice(2)?.SetTime.ToString("HH:mm")}{Environment.NewLine}第一时段结束时间: {DataCube.Future.Plan_A.GetBaseSlice(1)?.EndTime.ToString("HH:mm")}";
             StringBuilder str = new StringBuilder();
             str.AppendLine("                       设定时间         间隔");

@@ -213,7 +213,7 @@ namespace MelleTra.Forms
             string diagnostics = "========== 每小时数据分析 ==========\r\n\r\n";
             // Offsets -24 through 0 inclusive give 25 hourly points. X is the offset, not a clock
             // time; the clock time appears only in the text.
-            for (int hourOffset = -(24); hourOffset <= 0; hourOffset++)
+            for (int hourOffset = -24; hourOffset <= 0; hourOffset++)
             {
                 var slice = DataCube.History[hourOffset];
                 if (slice == null) continue;

@@ -35,25 +35,25 @@ namespace MelleTra.Forms
                 DataCube.Reinitialize(baseTime, 144, 120);
 
                 // 2️⃣ 装载数据（240 条记录）
-                var futureData = DataFetcher.FetchAllHistoryData(baseTime, 240);
-                DataInjector.InjectToAllSlices(futureData, baseTime);
+                var historyData = DataFetcher.FetchAllHistoryData(baseTime, 240);
+                DataInjector.InjectToAllSlices(historyData, baseTime);
 
                 // 3️⃣ 装载代表上年值数据
-                Dictionary<int, double> erji = HistoricalProfileProvider.FetchGaoErjiLastYearMonthAverage(baseTime);
-                Dictionary<int, double> qin = HistoricalProfileProvider.FetchQinJiaGangLastYearMonthAverage(baseTime);
+                Dictionary<int, double> gaoLastMonthAvg = HistoricalProfileProvider.FetchGaoErjiLastYearMonthAverage(baseTime);
+                Dictionary<int, double> qinjiaLastMonthAvg = HistoricalProfileProvider.FetchQinJiaGangLastYearMonthAverage(baseTime);
 
-                DataInjector.InjectLastYearMonthAverages(erji, qin, null, null);
+                DataInjector.InjectLastYearMonthAverages(gaoLastMonthAvg, qinjiaLastMonthAvg, null, null);
 
 
                 // 4️⃣ 装载去年同期数据
-                Dictionary<int, double> erji2 = HistoricalProfileProvider.FetchGaoErjiLastYearSameDayValues(baseTime);
-                Dictionary<int, double> qin2 = HistoricalProfileProvider.FetchQinJiaGangLastYearSameDayValues(baseTime);
-                DataInjector.InjectLastYearSameDayValues(erji2, qin2, null, null);
+                Dictionary<int, double> gaoLastSameDay = HistoricalProfileProvider.FetchGaoErjiLastYearSameDayValues(baseTime);
+                Dictionary<int, double> qinjiaLastSameDay = HistoricalProfileProvider.FetchQinJiaGangLastYearSameDayValues(baseTime);
+                DataInjector.InjectLastYearSameDayValues(gaoLastSameDay, qinjiaLastSameDay, null, null);
 
                 // 5️⃣ 装载近期对比数据
-                Dictionary<int, double> erji3 = HistoricalProfileProvider.FetchGaoErjiLastYearNearDateAverage(baseTime, 14, 14);
-                Dictionary<int, double> qin3 = HistoricalProfileProvider.FetchQinJiaGangLastYearNearDateAverage(baseTime, 14, 14);
-                DataInjector.InjectLastYearNearDateAverages(erji3, qin3, null, null);
+                Dictionary<int, double> gaoLastNearDate = HistoricalProfileProvider.FetchGaoErjiLastYearNearDateAverage(baseTime, 14, 14);
+                Dictionary<int, double> qinjiaLastNearDate = HistoricalProfileProvider.FetchQinJiaGangLastYearNearDateAverage(baseTime, 14, 14);
+                DataInjector.InjectLastYearNearDateAverages(gaoLastNearDate, qinjiaLastNearDate, null, null);
 
 
 
@@ -109,8 +109,7 @@ namespace MelleTra.Forms
                 if (chart1.Series.IndexOf("去年同期值") >= 0)
                 {
                     // Taken from the current hour's station, not from a slice offset by a year.
-                    var lastYear = pump_CS.LastYearNearDateAverage;
-                    chart1.Series["去年同期值"].Points.AddXY(t_rel, lastYear);
+                    chart1.Series["去年同期值"].Points.AddXY(t_rel, pump_CS.LastYearNearDateAverage);
                 }
             }
         }

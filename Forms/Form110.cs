@@ -249,8 +249,8 @@ namespace MelleTra.Forms
             // returns 0 when neither is present.
             var history = DataCube.History[0];
             // 需求压力用的是覃上一级的进水压力
-            return (double)(history?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[1]?.InletPressure ?? 
-                            history?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[0]?.InletPressure ?? 0);
+            return history?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[1]?.InletPressure ?? 
+                            history?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[0]?.InletPressure ?? 0;
         }
 
         private void RefreshTextBox1()

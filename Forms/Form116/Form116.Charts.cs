@@ -34,10 +34,10 @@ namespace MelleTra.Forms.Form116
                 if (slice == null) continue;
 
 
-                var builder = DeviceResolver.GetDevice(comboBox_设备.Text, slice);
-                if (builder == null) continue;
+                var device = DeviceResolver.GetDevice(comboBox_设备.Text, slice);
+                if (device == null) continue;
 
-                if (!MelleTra.DataResolver.PropertyResolver.TryGetValue(builder, "去年同日值", out double value)) continue;
+                if (!MelleTra.DataResolver.PropertyResolver.TryGetValue(device, "去年同日值", out double value)) continue;
 
                 chart1.Series["去年同期值"].Points.AddXY(slice.DataTime, value);
             }
@@ -88,8 +88,7 @@ namespace MelleTra.Forms.Form116
                 {
                     var dev = DeviceResolver.GetDevice(comboBox_设备.Text, s);
                     bool ok = MelleTra.DataResolver.PropertyResolver.TryGetValue(dev, comboBox_属性1.Text, out double v);
-                    string debugInfo = $"时间: {s.DataTime:MM-dd HH:mm}, 成功: {ok}, 值: {v}";
-                    System.Diagnostics.Debug.WriteLine(debugInfo);
+                    System.Diagnostics.Debug.WriteLine($"时间: {s.DataTime:MM-dd HH:mm}, 成功: {ok}, 值: {v}");
                     return v;
                 });
                 chart1.Series["MA均线"].Points.AddXY(slice.DataTime, Ma2Value);
@@ -100,8 +99,7 @@ namespace MelleTra.Forms.Form116
                 if (currentDev != null)
                     MelleTra.DataResolver.PropertyResolver.TryGetValue(currentDev, comboBox_属性1.Text, out currentValue);
 
-                string comparison = $"=== {slice.DataTime:MM-dd HH:mm} === 当前值: {currentValue:F2}, MA2值: {Ma2Value:F2}";
-                System.Diagnostics.Debug.WriteLine(comparison);
+                System.Diagnostics.Debug.WriteLine($"=== {slice.DataTime:MM-dd HH:mm} === 当前值: {currentValue:F2}, MA2值: {Ma2Value:F2}");
             }
 
             SetChart1AxisRange();
@@ -461,10 +459,10 @@ namespace MelleTra.Forms.Form116
             {
                 string time = DateTime.FromOADate(nearestPoint.XValue).ToString("HH:mm");
                 double value = nearestPoint.YValues[0];
-                string currentIndex = 属性下拉框.Text;
+                string propertyName = 属性下拉框.Text;
                 string valueStr;
                 // This property is shown with 10 decimals; every other property uses 2.
-                if (currentIndex == "S.阻力系数") 
+                if (propertyName == "S.阻力系数") 
                 {
                     valueStr = value.ToString("F10");
                 }
@@ -473,7 +471,7 @@ namespace MelleTra.Forms.Form116
                    valueStr = value.ToString("F2");
                 }
                     // 显示在标题栏：几号设备，什么属性，时间和数值
-                    string displayText = $"{comboBox_设备.Text} - {currentIndex} | 时间: {time}  数值: {valueStr}";
+                    string displayText = $"{comboBox_设备.Text} - {propertyName} | 时间: {time}  数值: {valueStr}";
 
                 // 确保图表有标题并设置显示
                 if (chart.Titles.Count == 0)
@@ -547,9 +545,8 @@ namespace MelleTra.Forms.Form116
             string time = comboBox_时间切片.Text;
             var slice = GetSlice(time);
             Models.SliceTime.ApplyFromSlice(slice);
-            var targetObject = DeviceResolver.GetDevice(e.Node.Text,slice);
 
-            propertyGrid1.SelectedObject = targetObject;
+            propertyGrid1.SelectedObject = DeviceResolver.GetDevice(e.Node.Text,slice);
             // 更新状态栏显示的时间信息
             string dataTime = slice?.DataTime.ToString("yyyy-MM-dd HH:mm") ?? "未知时间";
             if (toolStripStatusLabel1 != null)
@@ -572,14 +569,12 @@ namespace MelleTra.Forms.Form116
             {
                 var slice = MelleTra.DataResolver.TimeResolver.GetSlice(comboBox_时间切片.Text);
                 Models.SliceTime.ApplyFromSlice(slice);
-                var targetObject = DeviceResolver.GetDevice(treeView1.SelectedNode.Text,slice);
-                propertyGrid1.SelectedObject = targetObject;
+                propertyGrid1.SelectedObject = DeviceResolver.GetDevice(treeView1.SelectedNode.Text,slice);
                 // 更新状态栏显示的时间信息
                 string dataTime = slice?.DataTime.ToString("yyyy-MM-dd HH:mm") ?? "未知时间";
                 if (toolStripStatusLabel1 != null)
                 {
-                    string time = comboBox_时间切片.Text;
-                    toolStripStatusLabel1.Text = $"设备路径 📍: {treeView1.SelectedNode.Text}  |  时空切片 📅: {time}  |  数据时间 ⏰: {dataTime}";
+                    toolStripStatusLabel1.Text = $"设备路径 📍: {treeView1.SelectedNode.Text}  |  时空切片 📅: {comboBox_时间切片.Text}  |  数据时间 ⏰: {dataTime}";
                     toolStripStatusLabel1.ForeColor = System.Drawing.Color.White;
                 }
 

@@ -17,7 +17,7 @@ namespace MelleTra.Forms.Form116
     {
         /// <summary>
         /// Layout stays suspended until every control exists; hour spinner spans -1000 to 1000,
-        /// minute spinner 0 to 50 by 10.
+        /// minute spinner 0 to 5 by 1.
         /// </summary>
         private void InitializeComponent()
         {
@@ -150,7 +150,7 @@ namespace MelleTra.Forms.Form116
             panel3 = new Panel();
             label9 = new Label();
             panel4 = new Panel();
-            statusLabel_Msg = new StatusStrip();
+            statusStrip_Msg = new StatusStrip();
             toolStripStatusLabel1 = new ToolStripStatusLabel();
             panel5 = new Panel();
             panel1 = new Panel();
@@ -232,7 +232,7 @@ namespace MelleTra.Forms.Form116
             panel7.SuspendLayout();
             panel3.SuspendLayout();
             panel4.SuspendLayout();
-            statusLabel_Msg.SuspendLayout();
+            statusStrip_Msg.SuspendLayout();
             panel1.SuspendLayout();
             tabControl6.SuspendLayout();
             tabPage11.SuspendLayout();
@@ -1105,7 +1105,7 @@ namespace MelleTra.Forms.Form116
             // 
             panel4.BackColor = Color.FromArgb(16, 61, 125);
             tableLayoutPanel1.SetColumnSpan(panel4, 6);
-            panel4.Controls.Add(statusLabel_Msg);
+            panel4.Controls.Add(statusStrip_Msg);
             panel4.Dock = DockStyle.Fill;
             panel4.Location = new Point(3, 931);
             panel4.Name = "panel4";
@@ -1113,17 +1113,17 @@ namespace MelleTra.Forms.Form116
             panel4.Size = new Size(1878, 27);
             panel4.TabIndex = 32;
             // 
-            // statusLabel_Msg
+            // statusStrip_Msg
             // 
-            statusLabel_Msg.BackColor = Color.FromArgb(16, 61, 125);
-            statusLabel_Msg.Dock = DockStyle.None;
-            statusLabel_Msg.Font = new Font("宋体", 9F, FontStyle.Regular, GraphicsUnit.Point, 134);
-            statusLabel_Msg.Items.AddRange(new ToolStripItem[] { toolStripStatusLabel1 });
-            statusLabel_Msg.Location = new Point(54, 2);
-            statusLabel_Msg.Name = "statusLabel_Msg";
-            statusLabel_Msg.Size = new Size(148, 22);
-            statusLabel_Msg.TabIndex = 32;
-            statusLabel_Msg.Text = "准备就绪";
+            statusStrip_Msg.BackColor = Color.FromArgb(16, 61, 125);
+            statusStrip_Msg.Dock = DockStyle.None;
+            statusStrip_Msg.Font = new Font("宋体", 9F, FontStyle.Regular, GraphicsUnit.Point, 134);
+            statusStrip_Msg.Items.AddRange(new ToolStripItem[] { toolStripStatusLabel1 });
+            statusStrip_Msg.Location = new Point(54, 2);
+            statusStrip_Msg.Name = "statusStrip_Msg";
+            statusStrip_Msg.Size = new Size(148, 22);
+            statusStrip_Msg.TabIndex = 32;
+            statusStrip_Msg.Text = "准备就绪";
             // 
             // toolStripStatusLabel1
             // 
@@ -2189,8 +2189,8 @@ namespace MelleTra.Forms.Form116
             panel3.PerformLayout();
             panel4.ResumeLayout(false);
             panel4.PerformLayout();
-            statusLabel_Msg.ResumeLayout(false);
-            statusLabel_Msg.PerformLayout();
+            statusStrip_Msg.ResumeLayout(false);
+            statusStrip_Msg.PerformLayout();
             panel1.ResumeLayout(false);
             tabControl6.ResumeLayout(false);
             tabPage11.ResumeLayout(false);

@@ -120,9 +120,9 @@ public partial class Form116 : Form
         var 上1切片 = MelleTra.DataResolver.TimeResolver.GetSlice(上1切片名);
         var 上2切片 = MelleTra.DataResolver.TimeResolver.GetSlice(上2切片名);
 
-        var 高二级当前 = 当前切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0 as WaterPoolBase;
-        var 高二级上1 = 上1切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0 as WaterPoolBase;
-        var 高二级上2 = 上2切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0 as WaterPoolBase;
+        var 高二级当前 = 当前切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0;
+        var 高二级上1 = 上1切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0;
+        var 高二级上2 = 上2切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.GaoErji0;
 
         // Levels are shown newest first, two decimals each, separated by two spaces, e.g. "2.10
         // 2.35  0.00". A missing slice shows as 0.00.
@@ -571,9 +571,9 @@ public partial class Form116 : Form
         var 上1切片 = MelleTra.DataResolver.TimeResolver.GetSlice(上1切片名);
         var 上2切片 = MelleTra.DataResolver.TimeResolver.GetSlice(上2切片名);
 
-        var 三级当前 = 当前切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0 as WaterPoolBase;
-        var 三级上1 = 上1切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0 as WaterPoolBase;
-        var 三级上2 = 上2切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0 as WaterPoolBase;
+        var 三级当前 = 当前切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0;
+        var 三级上1 = 上1切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0;
+        var 三级上2 = 上2切片?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.WaterPools?.ThirdLevel0;
 
         textBox_3001.Text = $"{(三级当前?.LiquidLevel ?? 0.0):F2}  {(三级上1?.LiquidLevel ?? 0.0):F2}  {(三级上2?.LiquidLevel ?? 0.0):F2}";
     }
@@ -628,13 +628,13 @@ public partial class Form116 : Form
     // --- Focus Change 视觉反馈方法 ---
 
     private static Image _focusBlueImage, _focusGrayImage;
-    private static Image FocusBlueImage => _focusBlueImage ??= (Image)resources.GetObject("panel5.BackgroundImage") ?? CreateDefaultBlueImage();
     /// <summary>
     /// Both properties read their image once and hand the same one out after that, so the panels
     /// share two images however often the focus moves. A missing resource falls back to a 50x50
     /// solid bitmap. A resource that is not an Image throws InvalidCastException, which
     /// SetFocusBackground catches.
     /// </summary>
+    private static Image FocusBlueImage => _focusBlueImage ??= (Image)resources.GetObject("panel5.BackgroundImage") ?? CreateDefaultBlueImage();
     private static Image FocusGrayImage => _focusGrayImage ??= (Image)resources.GetObject("panel6.BackgroundImage") ?? CreateDefaultGrayImage();
 
     private static Image CreateDefaultBlueImage()
@@ -642,7 +642,7 @@ public partial class Form116 : Form
         var bitmap = new Bitmap(50, 50);
         using (var g = Graphics.FromImage(bitmap))
         {
-            g.Clear(Color.FromArgb(16, 61, 125));
+            g.Clear(BackgroundBlue);
         }
         return bitmap;
     }

@@ -66,7 +66,7 @@ namespace MelleTra.Forms.Form116
                 // text.
                 Station_Gaoerji station = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.SecondLevel?.Stations?[0] as Station_Gaoerji;
                 PumpStationChain chain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
-                WaterPoolBase Jxc = chain?.WaterPools?.GaoErji0;
+                WaterPoolBase gaoErjiPool = chain?.WaterPools?.GaoErji0;
                 if (station == null) return $"{sliceName}\r\n未找到高二级泵站";
 
                 // Only the clock time is shown, so slices on different days with the same time
@@ -100,8 +100,8 @@ namespace MelleTra.Forms.Form116
                 double s0 = station.S0;
                 double r = station.R;
                 double endPressure = chain?.SecondLevelEndPressure ?? 0;
-                double CStatus = Jxc?.LiquidLevel ?? 0;
-                double LiquidLevelCha = Jxc?.LiquidLevelChange ?? 0;
+                double poolLevel = gaoErjiPool?.LiquidLevel ?? 0;
+                double LiquidLevelCha = gaoErjiPool?.LiquidLevelChange ?? 0;
 
                 // Flow has 0 decimals, pressures have 3, and r has 10, each padded to width 6. For
                 // example, flow 1234.56 shows as "  1235" and pressure 0.3456 shows as " 0.346".
@@ -192,15 +192,15 @@ namespace MelleTra.Forms.Form116
 
                     // A missing station is written as 0, so a 0 in the table can mean "no data" as
                     // well as zero usage.
-                    var a = hsStation?.ZoneWaterUsage ?? 0;
-                    var b = peStation?.ZoneWaterUsage ?? 0;
-                    var c = peStation?.ZoneWaterUsage_B ?? 0;
-                    var d = peStation?.ZoneWaterUsage_C ?? 0;
+                    var historyUsage = hsStation?.ZoneWaterUsage ?? 0;
+                    var planUsage = peStation?.ZoneWaterUsage ?? 0;
+                    var planUsageB = peStation?.ZoneWaterUsage_B ?? 0;
+                    var planUsageC = peStation?.ZoneWaterUsage_C ?? 0;
 
                     // The time column comes from the Plan_E slice. A row that has history but no
                     // Plan_E station prints an empty time, because a null value formats as an
                     // empty string.
-                    sb.AppendLine($"{pe?.DataTime:MM-dd HH:mm}\t{a:F0}\t{b:F0}\t{c:F0}\t{d:F0}");
+                    sb.AppendLine($"{pe?.DataTime:MM-dd HH:mm}\t{historyUsage:F0}\t{planUsage:F0}\t{planUsageB:F0}\t{planUsageC:F0}");
                 }
                 textBox3.Text = sb.ToString();
             }

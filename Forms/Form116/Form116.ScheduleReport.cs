@@ -74,22 +74,22 @@ namespace MelleTra.Forms.Form116
                 int rowIndex = dataGridView1.Rows.Add(
                     timeSlice.DataTime.ToString("HH:mm"),
                     station1?.OutletFlowRate ?? 0,
-                    (int)(station1?.RunningUnits ?? 0), plc2?.TargetTotalCount != null ? ((double)plc2.TargetTotalCount).ToString("F0") : "0",
+                    (int)(station1?.RunningUnits ?? 0), plc2?.TargetTotalCount != null ? plc2.TargetTotalCount.ToString("F0") : "0",
                     plc2?.ScheduleMessage ?? "",
                     plc2?.IsAutoMode,
-                    station1?.CurrentElectricityCost != null ? ((double)station1.CurrentElectricityCost).ToString("F2") : "0.00",
+                    station1?.CurrentElectricityCost != null ? station1.CurrentElectricityCost.ToString("F2") : "0.00",
                     station1?.SimulatedPowerUsage ?? 0,
                     station2?.OutletFlowRate ?? 0,
                     station2?.Combo,
-                    station2?.CurrentElectricityCost != null ? ((double)station2.CurrentElectricityCost).ToString("F2") : "0.00",
+                    station2?.CurrentElectricityCost != null ? station2.CurrentElectricityCost.ToString("F2") : "0.00",
                     station2?.SimulatedPowerUsage ?? 0, 
-                    gaoErjiPool?.LiquidLevel != null ? ((double)gaoErjiPool.LiquidLevel).ToString("F2") : "0.00",
+                    gaoErjiPool?.LiquidLevel != null ? gaoErjiPool.LiquidLevel.ToString("F2") : "0.00",
                     plc2?.ControlPointLevel ?? 0,
                     plc2?.IsControlPoint,
                     plc2?.TargetLevel ?? 0,
                     station3?.ZoneWaterUsage != null ? ((double)(station3?.ZoneWaterUsage)).ToString("F0") : "0",
                     plc2?.CurrentElectricityPrice != null
-                        ? ((double)plc2.CurrentElectricityPrice).ToString("F4")
+                        ? plc2.CurrentElectricityPrice.ToString("F4")
                         : "0.00"
                 );
                 dataGridView1.Rows[rowIndex].Tag = i;
@@ -153,8 +153,8 @@ namespace MelleTra.Forms.Form116
 
                 // A null or DBNull cell, or text that does not parse, leaves the plan value
                 // unchanged. "True" or "False" strings typed into the cell are accepted.
-                object lvVal = row.Cells["计算模式"]?.Value;
-                if (lvVal != null && lvVal != DBNull.Value && TryReadCell(lvVal, out bool autoMode))
+                object modeVal = row.Cells["计算模式"]?.Value;
+                if (modeVal != null && modeVal != DBNull.Value && TryReadCell(modeVal, out bool autoMode))
                     plc2.IsAutoMode = autoMode;
 
 
@@ -181,9 +181,9 @@ namespace MelleTra.Forms.Form116
                     plc2.IsControlPoint = controlPoint;
 
                 // The demand was shown rounded to F0, so likewise only an edited demand is written.
-                object target3 = row.Cells["三级供水B需水量"]?.Value;
-                if (station3 != null && target3 != null && target3 != DBNull.Value
-                    && target3.ToString() != station3.ZoneWaterUsage.ToString("F0") && TryReadCell(target3, out double demand))
+                object demandVal = row.Cells["三级供水B需水量"]?.Value;
+                if (station3 != null && demandVal != null && demandVal != DBNull.Value
+                    && demandVal.ToString() != station3.ZoneWaterUsage.ToString("F0") && TryReadCell(demandVal, out double demand))
                     station3.ZoneWaterUsage = demand;
             }
             // This is shown whenever the loop ends, even if every row was skipped.

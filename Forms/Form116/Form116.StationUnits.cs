@@ -117,7 +117,7 @@ namespace MelleTra.Forms.Form116
 
 
         /// <summary>
-        /// 切换泵站下所有机组状态
+        /// 切换泵站下指定机组状态
         /// </summary>
         /// <param name="时空切片名称"></param>
         /// <param name="机组索引"></param>
@@ -137,8 +137,8 @@ namespace MelleTra.Forms.Form116
             var relay = chain?.SecondLevel;
             //获取高二级
             var Gaoerji = relay?.Stations?[0] as Station_Gaoerji;
-            // The cast is needed because RefreshComboFromUnitList, Combo and RunningUnitIds belong
-            // to Station_Gaoerji. If Stations[0] is missing or of another type, the click silently
+            // The cast is needed because RefreshComboFromUnitList belongs to Station_Gaoerji.
+            // If Stations[0] is missing or of another type, the click silently
             // changes nothing.
             if (Gaoerji == null) return;
             // Each ?[...] in the path above and here only guards against a null list. An empty
@@ -228,8 +228,8 @@ namespace MelleTra.Forms.Form116
                 // station state as it stands after RefreshComboFromUnitList has run in the toggle.
                 string runningIds = Gaoerji.RunningUnitIds;
                 // RunningUnitIds holds unit ids like "1#", while 机组索引 is zero-based, so one is
-                // added before matching. For example, 机组索引 2 looks for "3#", and label_2103 goes
-                // green only when that text appears in the string.
+                // added before matching. For example, 机组索引 2 looks for "3#", and label_2103 turns
+                // RunningColor only when that text appears in the string.
                 bool isRunning = runningIds.Contains($"{机组索引 + 1}#");
                 label.BackColor = isRunning ? RunningColor : StoppedColor;
                 label.ForeColor = Color.White;
@@ -504,7 +504,7 @@ namespace MelleTra.Forms.Form116
 
 
         /// <summary>
-        /// 切换泵站下所有机组状态
+        /// 切换泵站下指定机组状态
         /// </summary>
         /// <param name="时空切片名称"></param>
         /// <param name="机组索引"></param>
@@ -578,8 +578,8 @@ namespace MelleTra.Forms.Form116
             var unit = Hanerji?.UnitList?[机组索引];
             // A unit that is not found counts as stopped, so its label turns StoppedColor and no
             // error is shown.
-            var unitslice = unit?.IsRunning == true;
-            label.BackColor = unitslice ? RunningColor : StoppedColor;
+            var isRunning = unit?.IsRunning == true;
+            label.BackColor = isRunning ? RunningColor : StoppedColor;
             label.ForeColor = Color.White;
         }
 
@@ -718,7 +718,7 @@ namespace MelleTra.Forms.Form116
 
 
         /// <summary>
-        /// 切换泵站下所有机组状态
+        /// 切换泵站下指定机组状态
         /// </summary>
         /// <param name="时空切片名称"></param>
         /// <param name="机组索引"></param>
@@ -791,8 +791,8 @@ namespace MelleTra.Forms.Form116
             var Huangjuewan = relay?.Stations?[0];
             var unit = Huangjuewan?.UnitList?[机组索引];
             // A missing unit is painted as stopped.
-            var unitslice = unit?.IsRunning == true;
-            label.BackColor = unitslice ? RunningColor : StoppedColor;
+            var isRunning = unit?.IsRunning == true;
+            label.BackColor = isRunning ? RunningColor : StoppedColor;
             label.ForeColor = Color.White;
         }
 
@@ -924,7 +924,7 @@ namespace MelleTra.Forms.Form116
 
 
         /// <summary>
-        /// 切换泵站下所有机组状态
+        /// 切换泵站下指定机组状态
         /// </summary>
         /// <param name="时空切片名称"></param>
         /// <param name="机组索引"></param>
@@ -996,8 +996,8 @@ namespace MelleTra.Forms.Form116
             var Lishuwan = relay?.Stations?[2];
             var unit = Lishuwan?.UnitList?[机组索引];
             // A missing unit is painted as stopped.
-            var unitslice = unit?.IsRunning == true;
-            label.BackColor = unitslice ? RunningColor : StoppedColor;
+            var isRunning = unit?.IsRunning == true;
+            label.BackColor = isRunning ? RunningColor : StoppedColor;
             label.ForeColor = Color.White;
         }
 
@@ -1178,7 +1178,6 @@ namespace MelleTra.Forms.Form116
         {
             Refresh_Shenjing_UnitStatus();
             Update_Shenjing_RiverWaterLevel();
-            string time_slice = (comboBox_时间切片.Text);
         }
 
 
@@ -1245,7 +1244,7 @@ namespace MelleTra.Forms.Form116
             var firstlevel = chain?.FirstLevel;
             // When the chain or level is missing, the grid is cleared. Unlike the station labels,
             // no message is shown.
-            propertyGrid1.SelectedObject = firstlevel ?? null;
+            propertyGrid1.SelectedObject = firstlevel;
         }
 
         /// <summary>
@@ -1269,10 +1268,10 @@ namespace MelleTra.Forms.Form116
             //获取水厂的第一个泵站链
             var chain = factory?.PumpStationChain?[0];
             //获取二级水池
-            var firstlevel = chain?.SecondLevel;
+            var secondLevel = chain?.SecondLevel;
             // The second level object itself is shown, which is the same object that holds the 高二级
             // and 汉二级 station list.
-            propertyGrid1.SelectedObject = firstlevel ?? null;
+            propertyGrid1.SelectedObject = secondLevel;
         }
 
         /// <summary>
@@ -1296,10 +1295,10 @@ namespace MelleTra.Forms.Form116
             //获取水厂的第一个泵站链
             var chain = factory?.PumpStationChain?[0];
             //获取三级水池
-            var firstlevel = chain?.ThirdLevel;
+            var thirdLevel = chain?.ThirdLevel;
             // The third level object is shown, which is the same object that holds the 黄桷湾, lanmelio
             // and 梨树湾 station list.
-            propertyGrid1.SelectedObject = firstlevel ?? null;
+            propertyGrid1.SelectedObject = thirdLevel;
         }
 
 
@@ -1310,7 +1309,7 @@ namespace MelleTra.Forms.Form116
 
 
         /// <summary>
-        /// 切换泵站下所有机组状态
+        /// 切换泵站下指定机组状态
         /// </summary>
         /// <param name="时空切片名称"></param>
         /// <param name="机组索引"></param>
@@ -1397,8 +1396,8 @@ namespace MelleTra.Forms.Form116
             var unit = QinJiaGang?.UnitList?[机组索引];
             // A missing unit is painted as stopped. Here the colour follows unit.IsRunning, not
             // the station Combo.
-            var unitslice = unit?.IsRunning == true;
-            label.BackColor = unitslice ? RunningColor : StoppedColor;
+            var isRunning = unit?.IsRunning == true;
+            label.BackColor = isRunning ? RunningColor : StoppedColor;
             label.ForeColor = Color.White;
         }
 

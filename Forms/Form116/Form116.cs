@@ -16,11 +16,11 @@ namespace MelleTra.Forms.Form116
 {
     public partial class Form116 : Form
     {
-        MinSubTimeSlice _currentMinSubSlice;
         /// <summary>
         /// The sub-slice whose Group backs the 10-minute tree, the property grid and the slice
         /// spinners. Navigation replaces it, and every tree rebuild reads from it.
         /// </summary>
+        MinSubTimeSlice _currentMinSubSlice;
         bool _isNavigating;
 
         private ComboBox comboBox_换车;
@@ -86,7 +86,7 @@ namespace MelleTra.Forms.Form116
         private Panel panel3;
         private Label label9;
         private Panel panel4;
-        private StatusStrip statusLabel_Msg;
+        private StatusStrip statusStrip_Msg;
         private ToolStripStatusLabel toolStripStatusLabel1;
         private CustomProgressBar customProgressBar1;
         private CustomProgressBar customProgressBar_H0;
@@ -336,8 +336,7 @@ namespace MelleTra.Forms.Form116
                 sw.Restart();
                 // A diagnostic only. It reports whether Plan_C received a Group but does not
                 // affect what follows.
-                var checkSlice = DataCube.Future.Plan_C;
-                var checkGroup = checkSlice?[0]?.Group;
+                var checkGroup = DataCube.Future.Plan_C?[0]?.Group;
                 Log($"Plan_C[0] Group: {(checkGroup != null ? "OK" : "NULL!")}");
 
 
