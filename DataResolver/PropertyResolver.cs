@@ -78,13 +78,13 @@ public static class PropertyResolver
     /// </summary>
     private static PropertyInfo? GetPropertyInfo(Type deviceType, string propertyName)
     {
-        var propertyTypeMap = properties
+        var mappedPropertyName = properties
         .Where(entry => entry.Key.IsAssignableFrom(deviceType))
         .Select(entry => entry.Value)
         .Where(map => map.ContainsKey(propertyName))
         .Select(map => map[propertyName])
         .FirstOrDefault();
 
-        return propertyTypeMap is null ? null : deviceType.GetProperty(propertyTypeMap, BindingFlags.Public | BindingFlags.Instance);
+        return mappedPropertyName is null ? null : deviceType.GetProperty(mappedPropertyName, BindingFlags.Public | BindingFlags.Instance);
     }
 }

@@ -102,14 +102,14 @@ namespace MelleTra.FutureData
         public static void CalculateAllZoneWaterUsage()
         {
             // Each step writes different station fields, and the end-pressure setup runs at the
-            // end of Calculate_QinJiaGan, after that station's flows are written.
+            // end of Calculate_QinJiaGang, after that station's flows are written.
             Calculate_Gaoerji_ZoneWaterUsageForPlans();
             Calculate_Gaoerji_ZoneWaterUsageForPlans_B();
             Calculate_Gaoerji_ZoneWaterUsageForPlans_C();
             CalculateFutureData_Hanlevel2();
             Calculate_HuangJueWan();
-            Calculate_QinJiaGan();
-            CalculateFutureData_LiShuWang();
+            Calculate_QinJiaGang();
+            CalculateFutureData_LiShuWan();
         }
 
         // ★ 高二级站区数据：(昨日值 + 3日均值) / 2
@@ -195,8 +195,7 @@ namespace MelleTra.FutureData
             if (计划 == null) return;
             for (int i = 0; i < 计划.SliceCount; i++)
             {
-                var slice = 计划[i];
-                var station = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?
+                var station = 计划[i]?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?
                     .SecondLevel?.Stations?[0];
                 if (station != null)
                     station.ZoneWaterUsage_B = 小时基准用水量[i % 24];
@@ -401,15 +400,14 @@ namespace MelleTra.FutureData
                 {
                     // Slot-position indexing, same as ApplyToPlan; slots beyond 23 repeat the
                     // first day's values.
-                    double val = 小时基准用水量[i % 24];
-                    station.TargetFlow = val;
+                    station.TargetFlow = 小时基准用水量[i % 24];
                 }
             }
         }
 
 
 
-        public static void CalculateFutureData_LiShuWang()
+        public static void CalculateFutureData_LiShuWan()
         {
             // 读 3 级站 Stations[2] 的 OutletFlowRate（出口总流量）
 
@@ -462,7 +460,7 @@ namespace MelleTra.FutureData
         /// 计算琴家岗区域用水量与目标流量：昨日同时刻×0.5 + 近3天均值×0.5，
         /// 写入后按组合初始化末端压力
         /// </summary>
-        public static void Calculate_QinJiaGan()
+        public static void Calculate_QinJiaGang()
         {
 
 

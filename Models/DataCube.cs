@@ -50,7 +50,7 @@ namespace MelleTra.Models
         }
 
         /// <summary>
-        /// 按指定基准时间重建时间维度与独立视图集合，用于多实例 Company 场景。
+        /// 按指定基准时间重建时间维度，用于多实例 Company 场景。
         /// </summary>
         public static void Reinitialize(DateTime baseTime, int historyCount = DEFAULT_HISTORY_COUNT, int planCount = DEFAULT_PLAN_COUNT)
         {
@@ -67,9 +67,6 @@ namespace MelleTra.Models
             InitializeAllSlices();
         }
 
-        /// <summary>
-        /// 初始化时间维度管理器 — 以传入的基准时间为锚点
-        /// </summary>
         /// <summary>
         /// 按 Reinitialize 的布局重建数据立方体，并给 History 与每个方案的每个小时切片
         /// 加上 6 个 10 分钟子切片。子切片的 Group 由调用方设置。
@@ -107,6 +104,9 @@ namespace MelleTra.Models
             }
         }
 
+        /// <summary>
+        /// 初始化时间维度管理器 — 以传入的基准时间为锚点
+        /// </summary>
         private static void InitializeTimeDimensions(DateTime baseTime)
         {
             Reinitialize(baseTime, DEFAULT_HISTORY_COUNT, DEFAULT_PLAN_COUNT);
@@ -134,9 +134,8 @@ namespace MelleTra.Models
         public static class Views            
         {
             /// <summary>
-            /// 单机组工况点字典：Key = "{站名}_{泵名}"，Value = 工况点列表
-            /// 由全局工况点视图 PCL_1 控制逻辑判断后，按站名+泵名分发填充。
-            /// Station_Shenjing_PLC_1 消费代码使用 DataCube.Views.v_高二级_泵特性 赋值。
+            /// 高二级泵特性字典：Key = 运行工况，Value = 该工况下各压力区间的泵特性列表
+            /// 由 ViewFetcher 从 v_高二级_泵特性 视图按运行工况分组填充。
             /// </summary>
             public static Dictionary<string, List<MelleTra.Models.View.v_高二级_泵特性>> v_高二级_泵特性 { get; set; } = new Dictionary<string, List<MelleTra.Models.View.v_高二级_泵特性>>();
 
@@ -148,7 +147,7 @@ namespace MelleTra.Models
             public static List<MelleTra.Models.View.v_高二级_管网阻力> v_高二级_管网阻力 { get; set; } = new List<MelleTra.Models.View.v_高二级_管网阻力>();
 
             /// <summary>
-            /// 深井泵特征曲线统计表 — 05#-11# 单机扬程/效率的数学拟合模型
+            /// 深井泵特征曲线统计表 — 按河床水位区间与运行台数统计的取水流量
             /// </summary>
             public static List<MelleTra.Models.View.v_深井泵特征曲线统计表> v_深井泵特征曲线统计表 { get; set; } = new List<MelleTra.Models.View.v_深井泵特征曲线统计表>();
 
@@ -159,7 +158,7 @@ namespace MelleTra.Models
             public static List<MelleTra.Models.View.v_高二级_全局工况点> v_高二级_全局工况点 { get; set; } = new List<MelleTra.Models.View.v_高二级_全局工况点>();
 
             /// <summary>
-            /// 集中式视图容器中新增 v_高二级R_偏差分析
+            /// 高二级 R 偏差分析结果（按工况）
             /// 参见：<see cref="MelleTra.Models.View.v_高二级R_偏差分析"/>
             /// </summary>
             public static List<MelleTra.Models.View.v_高二级R_偏差分析> v_高二级R_偏差分析 { get; set; } = new List<MelleTra.Models.View.v_高二级R_偏差分析>();

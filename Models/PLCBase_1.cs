@@ -36,24 +36,24 @@ namespace MelleTra.Models
                 var areaStr = "N/A"; var stepStr = "N/A"; var coeffStr = "N/A";
                 var deadZoneStr = "N/A"; var maxLvlStr = "N/A"; var minLvlStr = "N/A";
                 var tgtCntStr = "N/A";
-                if (this is Station_Shenjing_PLC_1 sq)
+                if (this is Station_Shenjing_PLC_1 plc1)
                 {
-                    levelStr = sq.CurrentLevel.ToString("F2");
-                    levelDevStr = sq.LevelDeviation.ToString("F3");
-                    flowStr = sq.DownstreamFlow.ToString("F0");
-                    currentCntStr = sq.CurrentRunningCount.ToString();
-                    adjFlowStr = sq.TargetTotalAdjustedFlow.ToString("F0");
-                    tgtFlowStr = sq.TargetFlow.ToString("F0");
-                    finalCntStr = sq.FinalRunningCount.ToString();
-                    cmdStr = sq.ExecuteCommand ?? "N/A";
-                    areaStr = sq.Area.ToString("F0");
+                    levelStr = plc1.CurrentLevel.ToString("F2");
+                    levelDevStr = plc1.LevelDeviation.ToString("F3");
+                    flowStr = plc1.DownstreamFlow.ToString("F0");
+                    currentCntStr = plc1.CurrentRunningCount.ToString();
+                    adjFlowStr = plc1.TargetTotalAdjustedFlow.ToString("F0");
+                    tgtFlowStr = plc1.TargetFlow.ToString("F0");
+                    finalCntStr = plc1.FinalRunningCount.ToString();
+                    cmdStr = plc1.ExecuteCommand ?? "N/A";
+                    areaStr = plc1.Area.ToString("F0");
                     // The 步长 value is an integer step count printed with F2, so 3 shows as "3.00".
-                    stepStr = sq.RegulatingTarget.ToString("F2");
-                    coeffStr = sq.RegulatingCoefficient.ToString("F2");
-                    deadZoneStr = sq.LevelDeadZone.ToString("F3");
-                    maxLvlStr = sq.MaxLevel.ToString("F2");
-                    minLvlStr = sq.MinLevel.ToString("F2");
-                    tgtCntStr = sq.TargetRunningCount.ToString();
+                    stepStr = plc1.RegulatingTarget.ToString("F2");
+                    coeffStr = plc1.RegulatingCoefficient.ToString("F2");
+                    deadZoneStr = plc1.LevelDeadZone.ToString("F3");
+                    maxLvlStr = plc1.MaxLevel.ToString("F2");
+                    minLvlStr = plc1.MinLevel.ToString("F2");
+                    tgtCntStr = plc1.TargetRunningCount.ToString();
                 }
                 return $"[{timeStr}] {name} | 模式:{modeStr} | {enabledStr} | " +
                        $"目标水位:{targetLevelStr}m | 当前水位:{levelStr}m | " +

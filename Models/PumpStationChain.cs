@@ -209,16 +209,16 @@ namespace MelleTra.Models
                 // without a chain is skipped and adds nothing.
                 int sliceCount = Math.Min(24, Plan.SliceCount);
                 // 统计变量
-                double totalWater_HuangHua = 0;
-                double totalWater_SaiHeGang = 0;
+                double totalWater_Shenjing = 0;
+                double totalWater_Gaoerji = 0;
                 double totalWater_QinJiaGang = 0;
-                double totalEnergy_HuangHua = 0;
-                double totalEnergy_SaiHeGang = 0;
+                double totalEnergy_Shenjing = 0;
+                double totalEnergy_Gaoerji = 0;
                 double totalEnergy_QinJiaGang = 0;
-                double totalCost_HuangHua = 0;
-                double totalCost_SaiHeGang = 0;
+                double totalCost_Shenjing = 0;
+                double totalCost_Gaoerji = 0;
                 double totalCost_QinJiaGang = 0;
-                int Setp = 0;
+                int targetTotalCount = 0;
 
                 for (int i = 0; i < sliceCount; i++)
                 {
@@ -267,29 +267,29 @@ namespace MelleTra.Models
                     result.AppendLine($"{timePart} | 深井 {combo0} {water0:F0}m³ | 高二级 {combo1} {water1:F0}m³ | lanmelio {combo2} {water2:F0}m³ | 水位 {levelNote} | 电价 {price:F2} | {plcRow}");
 
                     // 累计统计
-                    totalWater_HuangHua += water0;
-                    totalWater_SaiHeGang += water1;
+                    totalWater_Shenjing += water0;
+                    totalWater_Gaoerji += water1;
                     totalWater_QinJiaGang += water2;
-                    totalEnergy_HuangHua += energy0;
-                    totalEnergy_SaiHeGang += energy1;
+                    totalEnergy_Shenjing += energy0;
+                    totalEnergy_Gaoerji += energy1;
                     totalEnergy_QinJiaGang += energy2;
-                    totalCost_HuangHua += cost0;
-                    totalCost_SaiHeGang += cost1;
+                    totalCost_Shenjing += cost0;
+                    totalCost_Gaoerji += cost1;
                     totalCost_QinJiaGang += cost2;
-                    Setp = (int)(plc?.TargetTotalCount ?? 0);
+                    targetTotalCount = (int)(plc?.TargetTotalCount ?? 0);
                 }
 
                 // 输出统计结果
                 result.Append(生成控制点水位汇总(Plan));
                 result.Append("\r\n---------- 合计 ----------\r\n");
-                result.AppendLine($"深井: 水量{totalWater_HuangHua:F0}m³ | 电量{totalEnergy_HuangHua:F0}kWh | 电费{totalCost_HuangHua:F2}元");
-                result.AppendLine($"高二级: 水量{totalWater_SaiHeGang:F0}m³ | 电量{totalEnergy_SaiHeGang:F0}kWh | 电费{totalCost_SaiHeGang:F2}元");
+                result.AppendLine($"深井: 水量{totalWater_Shenjing:F0}m³ | 电量{totalEnergy_Shenjing:F0}kWh | 电费{totalCost_Shenjing:F2}元");
+                result.AppendLine($"高二级: 水量{totalWater_Gaoerji:F0}m³ | 电量{totalEnergy_Gaoerji:F0}kWh | 电费{totalCost_Gaoerji:F2}元");
                 result.AppendLine($"lanmelio: 水量{totalWater_QinJiaGang:F0}m³ | 电量{totalEnergy_QinJiaGang:F0}kWh | 电费{totalCost_QinJiaGang:F2}元");
                 // The total water is the second-level sum alone, while energy and cost add up all
                 // three plants.
-                result.Append($"总计: 水量{totalWater_SaiHeGang:F0}m³ | " +
-                              $"电量{totalEnergy_HuangHua + totalEnergy_SaiHeGang + totalEnergy_QinJiaGang:F0}kWh | " +
-                              $"电费{totalCost_HuangHua + totalCost_SaiHeGang + totalCost_QinJiaGang:F2}元");
+                result.Append($"总计: 水量{totalWater_Gaoerji:F0}m³ | " +
+                              $"电量{totalEnergy_Shenjing + totalEnergy_Gaoerji + totalEnergy_QinJiaGang:F0}kWh | " +
+                              $"电费{totalCost_Shenjing + totalCost_Gaoerji + totalCost_QinJiaGang:F2}元");
 
                 return result.ToString();
             }
@@ -339,8 +339,8 @@ namespace MelleTra.Models
                 if (slice == null) continue;
                 var chain = slice.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
                 if (chain == null) continue;
-                var gaoQu = chain.FirstLevel?.Stations?[0] as Station_Shenjing;
-                var plc = gaoQu?.PLC_01 as Station_Shenjing_PLC_1;
+                var shenjing = chain.FirstLevel?.Stations?[0] as Station_Shenjing;
+                var plc = shenjing?.PLC_01 as Station_Shenjing_PLC_1;
                 // Only slices whose first-level PLC marks a control point with a positive control
                 // level are listed.
                 if (plc?.IsControlPoint != true) continue;

@@ -14,9 +14,9 @@ namespace MelleTra.Models
         private double GetGaoerjiFlowLoadRate()
         {
             BaseTimeSlice? currentTimeslice = GetCurrentTimeSlice();
-            PumpStationChain? chain1 = currentTimeslice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
-            Station_Gaoerji? station_HuangJueWan = chain1?.SecondLevel?.Stations?[0] as Station_Gaoerji;
-            double result = station_HuangJueWan?.FlowLoadRate ?? 1;
+            PumpStationChain? chain = currentTimeslice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
+            Station_Gaoerji? gaoerji = chain?.SecondLevel?.Stations?[0] as Station_Gaoerji;
+            double result = gaoerji?.FlowLoadRate ?? 1;
             // Non-positive rates also become 1.
             return result > 0 ? result : 1;
         }

@@ -16,9 +16,9 @@ namespace MelleTra.Models
             {
                 // The cast drops any fraction of RunningUnits, and each counted unit adds 315, so
                 // 3 units give 945.
-                int Q = (int)RunningUnits;
+                int runningCount = (int)RunningUnits;
 
-                return Q * 315;
+                return runningCount * 315;
             }
         }
 

@@ -191,12 +191,12 @@ namespace MelleTra.Models
                 // The previous combo and end pressure are seeded from the slice before the start
                 // (History[0] before Plan_B[0]), so the first slice walked can count as a switch. If
                 // that station is missing, the previous combo stays null and no correction applies.
-                BaseTimeSlice baseTimeSlice = startIndex > 0 ? DataCube.Future.Plan_B[startIndex - 1] : DataCube.History[0];
-                StationLevel_3_QinJiaGang stationLevel_3_QinJiaGang = baseTimeSlice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[1] as StationLevel_3_QinJiaGang;
-                if (stationLevel_3_QinJiaGang != null)
+                BaseTimeSlice previousSlice = startIndex > 0 ? DataCube.Future.Plan_B[startIndex - 1] : DataCube.History[0];
+                StationLevel_3_QinJiaGang previousStation = previousSlice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.ThirdLevel?.Stations?[1] as StationLevel_3_QinJiaGang;
+                if (previousStation != null)
                 {
-                    _上一工况 = stationLevel_3_QinJiaGang.Combo;
-                    上一末端压力 = stationLevel_3_QinJiaGang.EndPressure;
+                    _上一工况 = previousStation.Combo;
+                    上一末端压力 = previousStation.EndPressure;
                 }
 
 
@@ -226,8 +226,7 @@ namespace MelleTra.Models
                         continue;
                     }
 
-                    double 原始末端压力 = station.EndPressure;
-                    double modifiedEndPressure = 原始末端压力;
+                    double modifiedEndPressure = station.EndPressure;
 
                     // 1_换车修正
                     bool 是换车 = !string.IsNullOrEmpty(_上一工况) && _上一工况 != "0" && _上一工况 != _当前工况;
@@ -283,7 +282,7 @@ namespace MelleTra.Models
                         // the matched flow was read from the same view. With no row, R defaults to
                         // 1.0 and the sample count to 0.
                         var 历史记录 = DataCube.Views.v_lanmelio_泵特性?.Where(x => x.运行工况 == _当前工况).ToList();
-                        var 当前记录 = 历史记录?.FirstOrDefault(x => (double)x.平均流量 == 匹配流量);
+                        var 当前记录 = 历史记录?.FirstOrDefault(x => x.平均流量 == 匹配流量);
                         double 实际R = 当前记录?.典型R ?? 1.0;
                         int 样本数 = 当前记录?.样本数 ?? 0;
 
@@ -422,25 +421,25 @@ namespace MelleTra.Models
 
                 for (int i = startIndex; i < total; i++)
                 {
-                    BaseTimeSlice baseTimeSlice = DataCube.Future.Plan_C[i];
-                    PumpStationChain pumpStationChain = baseTimeSlice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
-                    StationLevel_3_QinJiaGang pumpStationChains_ThirdLevel = pumpStationChain?.ThirdLevel?.Stations?[1] as StationLevel_3_QinJiaGang;
+                    BaseTimeSlice slice = DataCube.Future.Plan_C[i];
+                    PumpStationChain pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
+                    StationLevel_3_QinJiaGang station = pumpStationChain?.ThirdLevel?.Stations?[1] as StationLevel_3_QinJiaGang;
 
-                    if (pumpStationChains_ThirdLevel == null)
+                    if (station == null)
                     { continue; }
 
 
-                    string 当前工况 = pumpStationChains_ThirdLevel.Combo;//从CompanyList[0].WaterFactoryList[0].PumpStationChain[0].ThirdLevel.Stations[1]取Combo
+                    string 当前工况 = station.Combo;//从CompanyList[0].WaterFactoryList[0].PumpStationChain[0].ThirdLevel.Stations[1]取Combo
 
                     // A stopped slice writes outlet pressure 0.01 rather than 0 and resets the
                     // previous state to "0". A later slice whose combo differs from its original
                     // then goes through the startup branch of CalculateEndPressure_1.
                     if (string.IsNullOrEmpty(当前工况) || 当前工况 == "0")
                     {
-                        pumpStationChains_ThirdLevel.EndPressure = 0;
-                        pumpStationChains_ThirdLevel.OutletFlowRate = 0;
-                        pumpStationChains_ThirdLevel.OutletPressure = 0.01;
-                        pumpStationChains_ThirdLevel.SetPredictionSourceForPlanC("0工况(停机)");
+                        station.EndPressure = 0;
+                        station.OutletFlowRate = 0;
+                        station.OutletPressure = 0.01;
+                        station.SetPredictionSourceForPlanC("0工况(停机)");
                         _上一工况 = "0";
                         _上一末端压力 = 0;
                         _sliceLastComboMap[i] = "0";
@@ -452,8 +451,8 @@ namespace MelleTra.Models
                     double useLastPressure;
                     if (i == startIndex)
                     {
-                        useLastCombo = _sliceLastComboMap.ContainsKey(i - 1) ? _sliceLastComboMap[i - 1] : pumpStationChains_ThirdLevel.OriginalCombo;
-                        useLastPressure = _sliceLastPressureMap.ContainsKey(i - 1) ? _sliceLastPressureMap[i - 1] : pumpStationChains_ThirdLevel.OriginalEndPressure;
+                        useLastCombo = _sliceLastComboMap.ContainsKey(i - 1) ? _sliceLastComboMap[i - 1] : station.OriginalCombo;
+                        useLastPressure = _sliceLastPressureMap.ContainsKey(i - 1) ? _sliceLastPressureMap[i - 1] : station.OriginalEndPressure;
                     }
                     else
                     {
@@ -466,21 +465,21 @@ namespace MelleTra.Models
                     // computed. Every other value hits continue, which leaves outlet values, both
                     // maps and the previous state unchanged, so the next slice compares against
                     // the last computed slice.
-                    int 歌一级运行台数 = this.GetGeleishanRunningUnits(pumpStationChains_ThirdLevel.EndFlowRate);
+                    int 歌一级运行台数 = this.GetGeleishanRunningUnits(station.EndFlowRate);
 
                     // The comparison is against this slice's OriginalCombo, not the previous
                     // slice's combo. So a slice can be treated as unchanged even when the slice
                     // before it ran a different combo.
-                    if (当前工况 == pumpStationChains_ThirdLevel.OriginalCombo) // 工况未变，不查转折表
+                    if (当前工况 == station.OriginalCombo) // 工况未变，不查转折表
                     {
                         if (歌一级运行台数 == 1)
                         {
-                            pumpStationChains_ThirdLevel.EndPressure = pumpStationChains_ThirdLevel.OriginalEndPressure;
-                            pumpStationChains_ThirdLevel.SetPredictionSourceForPlanC($"原始工况: {当前工况} 末端={pumpStationChains_ThirdLevel.EndPressure:F2}");
+                            station.EndPressure = station.OriginalEndPressure;
+                            station.SetPredictionSourceForPlanC($"原始工况: {当前工况} 末端={station.EndPressure:F2}");
                         }
                         else
                         {
-                            pumpStationChains_ThirdLevel.SetPredictionSourceForPlanC($"原始工况: {当前工况} 歌一级={歌一级运行台数}台 跳过");
+                            station.SetPredictionSourceForPlanC($"原始工况: {当前工况} 歌一级={歌一级运行台数}台 跳过");
                             continue;
                         }
                     }
@@ -493,26 +492,26 @@ namespace MelleTra.Models
                             // matching below still runs on it. Holding the previous hour's combo
                             // is no switch: the end pressure carries over.
                             double 转折后压力 = useLastCombo == 当前工况 ? useLastPressure
-                                : pumpStationChains_ThirdLevel.CalculateEndPressure_1(useLastCombo, 当前工况, useLastPressure);
+                                : station.CalculateEndPressure_1(useLastCombo, 当前工况, useLastPressure);
                             if (转折后压力 >= 0)
                             {
-                                pumpStationChains_ThirdLevel.EndPressure = 转折后压力;
-                                pumpStationChains_ThirdLevel.SetPredictionSourceForPlanC($"换车: {useLastCombo}→{当前工况} 末端{useLastPressure:F2}→{转折后压力:F2}");
+                                station.EndPressure = 转折后压力;
+                                station.SetPredictionSourceForPlanC($"换车: {useLastCombo}→{当前工况} 末端{useLastPressure:F2}→{转折后压力:F2}");
                             }
                             else
                             {
-                                pumpStationChains_ThirdLevel.SetPredictionSourceForPlanC($"换车失败: {useLastCombo}→{当前工况} 无匹配");
+                                station.SetPredictionSourceForPlanC($"换车失败: {useLastCombo}→{当前工况} 无匹配");
                             }
                         }
                         else
                         {
-                            pumpStationChains_ThirdLevel.SetPredictionSourceForPlanC($"换车跳过: {useLastCombo}→{当前工况} 歌一级={歌一级运行台数}台");
+                            station.SetPredictionSourceForPlanC($"换车跳过: {useLastCombo}→{当前工况} 歌一级={歌一级运行台数}台");
                             continue;
                         }
                     }
 
                     // 通用匹配流量压力
-                    var match = MatchFlowAndPressure_C(pumpStationChains_ThirdLevel.EndPressure, 当前工况);
+                    var match = MatchFlowAndPressure_C(station.EndPressure, 当前工况);
                     bool found = match.found;
                     double 匹配流量 = match.流量;
                     double 匹配压力 = match.出口压力;
@@ -521,19 +520,19 @@ namespace MelleTra.Models
                     // leaving the old ones.
                     if (found)
                     {
-                        pumpStationChains_ThirdLevel.OutletFlowRate = Math.Round(匹配流量, 0);
-                        pumpStationChains_ThirdLevel.OutletPressure = Math.Round(匹配压力, 3);
+                        station.OutletFlowRate = Math.Round(匹配流量, 0);
+                        station.OutletPressure = Math.Round(匹配压力, 3);
                     }
                     else
                     {
-                        pumpStationChains_ThirdLevel.OutletFlowRate = 0;
-                        pumpStationChains_ThirdLevel.OutletPressure = 0;
+                        station.OutletFlowRate = 0;
+                        station.OutletPressure = 0;
                     }
 
                     _上一工况 = 当前工况;
-                    _上一末端压力 = pumpStationChains_ThirdLevel.EndPressure;
+                    _上一末端压力 = station.EndPressure;
                     _sliceLastComboMap[i] = 当前工况;
-                    _sliceLastPressureMap[i] = pumpStationChains_ThirdLevel.EndPressure;
+                    _sliceLastPressureMap[i] = station.EndPressure;
                 }
             }
             finally
@@ -559,11 +558,11 @@ namespace MelleTra.Models
             {
                 // The hour is the slice's own hour. With no stored value, 0.15 is returned.
                 int hour = (GetCurrentSlice(SliceIndex)?.DataTime ?? SliceTime.Effective).Hour;
-                var model = CalculateFutureData.Get初始末端压力(当前工况, hour);
+                var 初始末端压力 = CalculateFutureData.Get初始末端压力(当前工况, hour);
 
-                if (model != null)
+                if (初始末端压力 != null)
                 {
-                    return model.Value; // 找到了，直接返回
+                    return 初始末端压力.Value; // 找到了，直接返回
 
                 }
                 else
@@ -857,7 +856,7 @@ namespace MelleTra.Models
         // 记录方案D的计算数据来源
         public void SetPredictionSourceForPlanD(string source) => _predictionSourceForPlanD = source;
 
-        // 保存匹配到的S值，供下一切片续用
+        // 保存匹配到的S值
         private double _matchedS = 0;
         private static bool _isCalculatingPlanD = false;//仅方案D中避免递归
         private void UpdateStationData_Plan_D()
@@ -873,10 +872,10 @@ namespace MelleTra.Models
 
                 // The stop check uses this instance's Combo, not each slice's. When it is "0",
                 // every slice from the start gets zero outlet values and the run ends.
-                string _上一工况 = Combo;
-                if (string.IsNullOrEmpty(_上一工况)) return;
+                string 当前工况 = Combo;
+                if (string.IsNullOrEmpty(当前工况)) return;
 
-                if (_上一工况 == "0")
+                if (当前工况 == "0")
                 {
                     for (int step = startIndex; step < total; step++)
                     {
@@ -903,17 +902,17 @@ namespace MelleTra.Models
                         本切片原始R = origR;
 
                     double 末端压力 = currentStation.EndPressure;
-                    string 切片工况_ = currentStation.Combo;
+                    string 切片工况 = currentStation.Combo;
                     double 用户用水量 = currentStation.ZoneWaterUsage > 0 ? currentStation.ZoneWaterUsage : 1.0;
 
                     // 1. 预匹配确定 R区间
-                    var preMatch = MatchFlowAndPressure_D(末端压力, 切片工况_);
+                    var preMatch = MatchFlowAndPressure_D(末端压力, 切片工况);
                     // When the pre-match fails, the slice is skipped entirely, so its outlet
                     // values and source text stay as they were.
                     if (!preMatch.found) continue;
 
                     var preRecord = DataCube.Views.v_lanmelio_泵特性
-                        ?.Where(x => x.运行工况 == 切片工况_)
+                        ?.Where(x => x.运行工况 == 切片工况)
                         .OrderBy(x => Math.Abs(x.平均流量 - preMatch.流量))
                         .FirstOrDefault();
 
@@ -927,7 +926,7 @@ namespace MelleTra.Models
 
 
                     // 2. 正式匹配(绑定R区间)
-                    var match = this.MatchFlowAndPressure_D(末端压力, 切片工况_, 预匹配R区间);
+                    var match = this.MatchFlowAndPressure_D(末端压力, 切片工况, 预匹配R区间);
                     bool found = match.found;
                     double 匹配流量 = match.流量;
                     double 匹配压力 = match.压力;
@@ -938,12 +937,12 @@ namespace MelleTra.Models
 
                     // 4. 查 R区间×工况 分析表
                     var analysisRecord = DataCube.Views.v_覃家岗R_偏差分析
-                        ?.FirstOrDefault(x => x.工况 == 切片工况_ && x.R区间 == 预匹配R区间);
+                        ?.FirstOrDefault(x => x.工况 == 切片工况 && x.R区间 == 预匹配R区间);
 
                     // The analysis table's typical R is trusted only with at least 10 samples;
                     // otherwise 1.0 is used.
                     double 理论R = (analysisRecord != null && analysisRecord.样本数 >= 10)
-                                  ? (double)analysisRecord.典型R
+                                  ? analysisRecord.典型R
                                   : 1.0;//兜底
 
                     // Example: output R 1.1 against an original R of 1.0 gives 10.0%. Against a

@@ -21,7 +21,7 @@ namespace MelleTra.Models
         [DisplayName("2#流量计出水流量")]
         public double Meter2FlowRate { get; set; }
 
-        // ✅ 新增：记录匹配时的原始 S 值
+        // ✅ 记录匹配时的原始 S 值
         private double _matchedS = 0;
 
         /// <summary>
@@ -315,17 +315,17 @@ namespace MelleTra.Models
         private double 稳定器公式(double currentEndP, double targetOutP, double currentOutP, double currentR)
         {
             // 1. 计算出水趋势（限制在±0.05 MPa，更平滑）
-            double outlinkK = targetOutP - currentOutP;
+            double outTrend = targetOutP - currentOutP;
             double maxSmoothChange = 0.05;
             // Example: current end 0.08 and an outlet rise of 0.08, clamped to 0.05, with K 0.75
             // give 0.1175. The result is held to [0.005, 0.5].
-            outlinkK = Math.Max(-maxSmoothChange, Math.Min(maxSmoothChange, outlinkK));
+            outTrend = Math.Max(-maxSmoothChange, Math.Min(maxSmoothChange, outTrend));
 
             // 2. 计算调整系数 K
             double K = GetKByR(currentR);
 
             // 3. 计算目标末端压力
-            double targetEndP = currentEndP + outlinkK * K;
+            double targetEndP = currentEndP + outTrend * K;
 
             // 4. 限制范围
             return Math.Max(0.005, Math.Min(0.5, targetEndP));
@@ -384,28 +384,27 @@ namespace MelleTra.Models
         {
             get
             {
-                var currentCompany = GetCurrentTimeSlice()?.Group;
-                if (currentCompany == null) return 0;
+                var currentGroup = GetCurrentTimeSlice()?.Group;
+                if (currentGroup == null) return 0;
 
                 // Returns 0 when this station is not inside any time slice or chain.
-                var pumpStationE = currentCompany?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
-                if (pumpStationE == null) return 0;
+                var pumpStationChain = currentGroup?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
+                if (pumpStationChain == null) return 0;
 
                 // 获取流量值
                 double zoneWaterUsage = this.ZoneWaterUsage;  // 二级区域用户用水量
-                double secondLevelHavGaoB_targetFlow = pumpStationE.SecondLevel?.Stations?[1]?.TargetFlow ?? 0;  // 二级供水B目标水量
-                double pipeNetworkA_flow = pumpStationE.PipeNetwork?.YangShuangLuFlowRate ?? 0;  // 管网A路流量
+                double secondLevelB_targetFlow = pumpStationChain.SecondLevel?.Stations?[1]?.TargetFlow ?? 0;  // 二级供水B目标水量
+                double pipeNetworkA_flow = pumpStationChain.PipeNetwork?.YangShuangLuFlowRate ?? 0;  // 管网A路流量
                 double sumThirdLevel_targetFlow =
-                       (pumpStationE.ThirdLevel?.Stations?[0]?.TargetFlow ?? 0) +  // 三级泵站6目标水量
-                       (pumpStationE.ThirdLevel?.Stations?[1]?.TargetFlow ?? 0) +  // 三级泵站7目标水量
-                       (pumpStationE.ThirdLevel?.Stations?[2]?.TargetFlow ?? 0);   // 三级泵站8目标水量
+                       (pumpStationChain.ThirdLevel?.Stations?[0]?.TargetFlow ?? 0) +  // 三级泵站6目标水量
+                       (pumpStationChain.ThirdLevel?.Stations?[1]?.TargetFlow ?? 0) +  // 三级泵站7目标水量
+                       (pumpStationChain.ThirdLevel?.Stations?[2]?.TargetFlow ?? 0);   // 三级泵站8目标水量
 
                 // 计算目标水量
-                double targetFlow = zoneWaterUsage - secondLevelHavGaoB_targetFlow + pipeNetworkA_flow + sumThirdLevel_targetFlow;
                 // Example: 6000 − 1500 + 800 + (300 + 400 + 500) = 6500. A missing member counts
                 // as 0, but ?[i] only guards against null, so a list shorter than the index still
                 // throws.
-                return targetFlow;
+                return zoneWaterUsage - secondLevelB_targetFlow + pipeNetworkA_flow + sumThirdLevel_targetFlow;
             }
             set
             {
@@ -679,8 +678,8 @@ namespace MelleTra.Models
 
         private void UpdateStationData_Plan_B()
         {
-            int currentStationIndex = GetStationIndexInPlan(DataCube.Future.Plan_B);
-            if (currentStationIndex < 0) return;
+            int startIndex = GetStationIndexInPlan(DataCube.Future.Plan_B);
+            if (startIndex < 0) return;
 
             // ✅ 防重入：防止递归调用导致末端压力混乱
             if (_isCalculatingPlanB) return;
@@ -694,7 +693,7 @@ namespace MelleTra.Models
                 string lastCombo = null;
                 double lastPressure = 0;
 
-                for (int i = currentStationIndex; i < sliceCount; i++)
+                for (int i = startIndex; i < sliceCount; i++)
                 {
                     var slice = DataCube.Future.Plan_B[i];
                     var pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
@@ -729,12 +728,12 @@ namespace MelleTra.Models
                         // original end pressure instead of inheriting the previous slice's value.
                         station.EndPressure = station.OriginalEndPressure;
                         thirdStation.InletPressure = station.EndPressure;
-                        var (success, flow, outP, peiOutCount) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
+                        var (success, flow, outP, sampleCount) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
                         if (success)
                         {
                             station.OutletFlowRate = Math.Round(flow, 0);
                             station.OutletPressure = Math.Round(outP, 3);
-                            station.SetPredictionSourceForPlanB($"重置: {combo} 末端={station.EndPressure:F2} 样本={peiOutCount}");
+                            station.SetPredictionSourceForPlanB($"重置: {combo} 末端={station.EndPressure:F2} 样本={sampleCount}");
                         }
                         else
                         {
@@ -755,7 +754,7 @@ namespace MelleTra.Models
                     // Only the first slice of the walk may use the cache or the original values.
                     // Every later slice chains from the slice before it, so the slices must be
                     // processed in ascending order.
-                    if (i == currentStationIndex)
+                    if (i == startIndex)
                     {
                         // 起始：优先使用保存的历史工况，否则使用原始工况
                         if (_sliceLastComboMap_B.ContainsKey(i - 1))
@@ -801,12 +800,12 @@ namespace MelleTra.Models
                     }
 
                     // 匹配流量和压力
-                    var (success2, flow2, outP2, peiOutCount2) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
+                    var (success2, flow2, outP2, sampleCount2) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
                     if (success2)
                     {
                         station.OutletFlowRate = Math.Round(flow2, 0);
                         station.OutletPressure = Math.Round(outP2, 3);
-                        station.SetPredictionSourceForPlanB($" {combo} 末端压力={station.EndPressure:F2} 样本={peiOutCount2}");
+                        station.SetPredictionSourceForPlanB($" {combo} 末端压力={station.EndPressure:F2} 样本={sampleCount2}");
                     }
                     else
                     {
@@ -845,8 +844,8 @@ namespace MelleTra.Models
 
         private void UpdateStationData_Plan_C()
         {
-            int currentStationIndex = GetStationIndexInPlan(DataCube.Future.Plan_C);
-            if (currentStationIndex < 0) return;
+            int startIndex = GetStationIndexInPlan(DataCube.Future.Plan_C);
+            if (startIndex < 0) return;
 
             // ✅ 防重入：防止递归调用导致末端压力混乱
             if (_isCalculatingPlanC) return;
@@ -860,7 +859,7 @@ namespace MelleTra.Models
                 string lastCombo = null;
                 double lastPressure = 0;
 
-                for (int i = currentStationIndex; i < sliceCount; i++)
+                for (int i = startIndex; i < sliceCount; i++)
                 {
                     var slice = DataCube.Future.Plan_C[i];
                     var pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
@@ -890,12 +889,12 @@ namespace MelleTra.Models
                     {
                         station.EndPressure = station.OriginalEndPressure;
                         thirdStation.InletPressure = station.EndPressure;
-                        var (success, flow, outP, peiOutCount) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
+                        var (success, flow, outP, sampleCount) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
                         if (success)
                         {
                             station.OutletFlowRate = Math.Round(flow, 0);
                             station.OutletPressure = Math.Round(outP, 3);
-                            station.SetPredictionSourceForPlanC($"重置: {combo} 末端={station.EndPressure:F2} 样本={peiOutCount}");
+                            station.SetPredictionSourceForPlanC($"重置: {combo} 末端={station.EndPressure:F2} 样本={sampleCount}");
                         }
                         else
                         {
@@ -913,7 +912,7 @@ namespace MelleTra.Models
                     // 计算末端压力
                     string predictFromCombo;
                     double predictFromPressure;
-                    if (i == currentStationIndex)
+                    if (i == startIndex)
                     {
                         // 起始：优先使用保存的历史工况，否则使用原始工况
                         if (_sliceLastComboMap.ContainsKey(i - 1))
@@ -953,12 +952,12 @@ namespace MelleTra.Models
                     }
 
                     // 匹配流量和压力
-                    var (success2, flow2, outP2, peiOutCount2) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
+                    var (success2, flow2, outP2, sampleCount2) = MatchFlowAndPressure_Gao2Ji(station.EndPressure, combo);
                     if (success2)
                     {
                         station.OutletFlowRate = Math.Round(flow2, 0);
                         station.OutletPressure = Math.Round(outP2, 3);
-                        station.SetPredictionSourceForPlanC($" {combo} 末端压力={station.EndPressure:F2} 样本={peiOutCount2}");
+                        station.SetPredictionSourceForPlanC($" {combo} 末端压力={station.EndPressure:F2} 样本={sampleCount2}");
                     }
                     else
                     {
@@ -1017,8 +1016,8 @@ namespace MelleTra.Models
 
         private void UpdateStationData_Plan_D()
         {
-            int currentStationIndex = GetStationIndexInPlan(DataCube.Future.Plan_D);
-            if (currentStationIndex < 0) return;
+            int startIndex = GetStationIndexInPlan(DataCube.Future.Plan_D);
+            if (startIndex < 0) return;
 
             if (_isCalculatingPlanD) return;
             _isCalculatingPlanD = true;
@@ -1044,7 +1043,7 @@ namespace MelleTra.Models
                 // whatever combo that slice holds.
                 if (当前工况 == "0")
                 {
-                    for (int i = currentStationIndex; i < sliceCount; i++)
+                    for (int i = startIndex; i < sliceCount; i++)
                     {
                         var slice = DataCube.Future.Plan_D[i];
                         var pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
@@ -1070,7 +1069,7 @@ namespace MelleTra.Models
 
                 double 当前工况R = this.Original_R;
 
-                for (int i = currentStationIndex; i < sliceCount; i++)
+                for (int i = startIndex; i < sliceCount; i++)
                 {
                     var slice = DataCube.Future.Plan_D[i];
                     var pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
@@ -1172,9 +1171,9 @@ namespace MelleTra.Models
                     {
                         // This equals 0.062 × outlet + 0.938 × 压差. Example: outlet 0.30 and 压差
                         // 0.10 give 0.30 − 0.938 × 0.20 = 0.112. The result is held to [0, 0.2].
-                        double hexingPressure = 泵站.OutletPressure - 0.938 * (泵站.OutletPressure - 压差);
-                        hexingPressure = Math.Max(0, Math.Min(0.2, hexingPressure));
-                        pumpStationChain.ThirdLevel.Stations[0].InletPressure = Math.Round(hexingPressure, 3);
+                        double huangJuewanPressure = 泵站.OutletPressure - 0.938 * (泵站.OutletPressure - 压差);
+                        huangJuewanPressure = Math.Max(0, Math.Min(0.2, huangJuewanPressure));
+                        pumpStationChain.ThirdLevel.Stations[0].InletPressure = Math.Round(huangJuewanPressure, 3);
                     }
 
                     // ✅ 衰减站 = 高出压力 - 黄站压力（向下取整为0）
@@ -1253,8 +1252,8 @@ namespace MelleTra.Models
         {
             // This is the inverse of the 0.938 rule in Plan D. Example: outlet 0.30 and 0.112 give
             // 0.30 − 0.188 / 0.938 ≈ 0.10. The result is held to [0, 0.15].
-            double dong = 高出压力 - (高出压力 - 黄站压力) / 0.938;
-            return Math.Max(0, Math.Min(0.15, dong));
+            double 覃站压力 = 高出压力 - (高出压力 - 黄站压力) / 0.938;
+            return Math.Max(0, Math.Min(0.15, 覃站压力));
         }
 
         // 辅助字段
@@ -1276,8 +1275,8 @@ namespace MelleTra.Models
         /// </summary>
         private void UpdateStationData_Plan_E()
         {
-            int currentStationIndex = GetStationIndexInPlan(DataCube.Future.Plan_E);
-            if (currentStationIndex < 0) return;
+            int startIndex = GetStationIndexInPlan(DataCube.Future.Plan_E);
+            if (startIndex < 0) return;
 
             // ✅ 防重入：防止递归调用
             if (_isCalculatingPlanE) return;
@@ -1304,7 +1303,7 @@ namespace MelleTra.Models
 
                 if (当前工况 == "0")
                 {
-                    for (int i = currentStationIndex; i < sliceCount; i++)
+                    for (int i = startIndex; i < sliceCount; i++)
                     {
                         var slice = DataCube.Future.Plan_E[i];
                         var pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
@@ -1330,10 +1329,10 @@ namespace MelleTra.Models
 
                 // 原始出水压力和原始进口压力（用于计算压差）
                 double 原始出水压力 = this.OutletPressure;
-                double 当前备用泵压 = this.OriginalInletPressure;
+                double 原始进口压力 = this.OriginalInletPressure;
                 double 当前工况R = this.Original_R;
 
-                for (int i = currentStationIndex; i < sliceCount; i++)
+                for (int i = startIndex; i < sliceCount; i++)
                 {
                     var slice = DataCube.Future.Plan_E[i];
                     var pumpStationChain = slice?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
@@ -1343,16 +1342,16 @@ namespace MelleTra.Models
                     if (nextStation == null) continue;
 
                     // ✅ 计算当前压差（这是MatchFlowAndPressure_E需要的输入）
-                    double 当前末端压力 = 原始出水压力 - 当前备用泵压;
+                    double 当前压差 = 原始出水压力 - 原始进口压力;
 
                     // ✅ 用压差（而不是末端压力）匹配S值和产水
-                    var (success, 匹配流量, 出水压力, 当前S值) = MatchFlowAndPressure_E(当前末端压力, 当前工况);
+                    var (success, 匹配流量, 出水压力, 当前S值) = MatchFlowAndPressure_E(当前压差, 当前工况);
 
                     if (!success) continue;
 
                     // 3. 计算供需比偏差
-                    double ZoneWaterUsage = this.ZoneWaterUsage > 0 ? this.ZoneWaterUsage : 1.0;
-                    double 本站供需比 = 匹配流量 / ZoneWaterUsage;
+                    double 安全用水量 = this.ZoneWaterUsage > 0 ? this.ZoneWaterUsage : 1.0;
+                    double 本站供需比 = 匹配流量 / 安全用水量;
                     // Both deviations here are absolute, and the threshold below is 35%. If
                     // Original_R is zero, rDiff is not finite, the comparison fails and the
                     // correction path runs.

@@ -12,7 +12,7 @@ using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 namespace MelleTra.Models
 {
     /// <summary>
-    /// 申井泵站 (一级供水泵站)
+    /// 深井泵站 (一级供水泵站)
     /// </summary>
     public class Station_Shenjing : PumpStation
     {
@@ -64,9 +64,9 @@ namespace MelleTra.Models
         #endregion
 
         /// <summary>
-        /// Reads derive from the running count. An assignment first switches that many units on
-        /// (in list order), then goes through the base setter, which stores _combo and calls
-        /// HandleComboChanged.
+        /// Reads derive from the running count. An assignment goes through SetComboSwitchingUnits:
+        /// unless it equals the combo already shown, it switches that many units on (in list order)
+        /// and the rest off, stores _combo and calls HandleComboChanged, without the base setter.
         /// </summary>
         public override string Combo
         {

@@ -331,8 +331,7 @@ namespace MelleTra.Models
                 return false;
             }
 
-            int 当前手动台数 = CurrentManualCount;
-            FinalRunningCount = 当前手动台数;
+            FinalRunningCount = CurrentManualCount;
 
             if (FinalRunningCount > CurrentRunningCount)
             {

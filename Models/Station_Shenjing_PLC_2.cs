@@ -160,12 +160,12 @@ namespace MelleTra.Models
                     if (本片水池 == null || 下一片水池 == null) continue;
 
                     double 出水 = 链.FirstLevel.Stations[0].OutletFlowRate;
-                    double 净流量 = 链.SecondLevel.Stations[0].OutletFlowRate;
+                    double 下游出水 = 链.SecondLevel.Stations[0].OutletFlowRate;
                     // This uses the same level-change formula as the one-slice forecast, but with
                     // the stations' actual outlet flows.
-                    double 弯曲 = (出水 - 净流量) / 本片水池.Area;
+                    double 变化量米 = (出水 - 下游出水) / 本片水池.Area;
 
-                    下一片水池.LiquidLevel = 本片水池.LiquidLevel + 弯曲;
+                    下一片水池.LiquidLevel = 本片水池.LiquidLevel + 变化量米;
                 }
             }
 
@@ -184,7 +184,7 @@ namespace MelleTra.Models
         {
             double 临时水位 = CurrentLevel;
             是否溢水 = false;
-            bool tempVar = false;
+            bool 已打空 = false;
 
             foreach (var ctx in 试排班表)
             {
@@ -194,8 +194,8 @@ namespace MelleTra.Models
                 double 实时理论流量 = GetFlowByCount(推演台数);
 
                 // 图纸公式: (当前提升机总出水量 - 下游出水量 ) / 调蓄池 面积 + 当前水位
-                double 水位弯曲量 = (实时理论流量 - ctx.GaoErJiFlow) / Area;
-                临时水位 += 水位弯曲量;
+                double 水位变化量 = (实时理论流量 - ctx.GaoErJiFlow) / Area;
+                临时水位 += 水位变化量;
 
                 if (临时水位 > MaxLevel)
                 {
@@ -204,12 +204,12 @@ namespace MelleTra.Models
                 }
                 if (临时水位 < MinLevel)
                 {
-                    tempVar = true;
+                    已打空 = true;
                     临时水位 = MinLevel; // 低位可运行但触碰红线，记录为打空并强制钳位
                 }
             }
 
-            是否打空 = tempVar;
+            是否打空 = 已打空;
 
             return 临时水位;
         }
@@ -257,8 +257,7 @@ namespace MelleTra.Models
             }
             创建电价排班(排班列表, MaxUnitLimit);
 
-            var 最终首片 = 排班列表[0];
-            int 目标机组台数 = 最终首片.ProposedRunningCount;
+            int 目标机组台数 = 排班列表[0].ProposedRunningCount;
             string 成功消息 = "排班完成";
 
             // The guard runs before the clamp, so the final count is always within the unit
@@ -333,12 +332,12 @@ namespace MelleTra.Models
 
             // 2. 找出其后的第一个控制点切片
             int conIdx = -1;
-            double cpixLevel = 0;
+            double 控制点水位 = 0;
             for (int j = start0 + 1; j < 树.SliceCount; j++)
             {
                 var p = 树[j]?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.PLC_02 as Station_Shenjing_PLC_2;
                 if (p != null && p.IsControlPoint && p.ControlPointLevel > 0)
-                { conIdx = j; cpixLevel = p.ControlPointLevel; break; }
+                { conIdx = j; 控制点水位 = p.ControlPointLevel; break; }
             }
             if (conIdx < 0)
             {
@@ -358,12 +357,12 @@ namespace MelleTra.Models
                 var st = chain?.SecondLevel?.Stations?[0] as Station_Gaoerji;
                 // A missing downstream station counts as 0 outflow, so that slice adds the full
                 // pump flow.
-                double d = st?.OutletFlowRate ?? 0;
-                累积 += (q深 - d) / Area;
+                double 下游出水 = st?.OutletFlowRate ?? 0;
+                累积 += (q深 - 下游出水) / Area;
             }
 
             // 4. Min/Max/Best 按用户口径：Max = MaxLevel − 累计；Min = MinLevel − 累计
-            StartingWaterLevelBest = System.Math.Round(cpixLevel - 累积, 2);
+            StartingWaterLevelBest = System.Math.Round(控制点水位 - 累积, 2);
             StartingWaterLevelMax = System.Math.Round(MaxLevel - 累积, 2);
             StartingWaterLevelMin = System.Math.Round(MinLevel - 累积, 2);
         }
@@ -393,12 +392,12 @@ namespace MelleTra.Models
 
             // 2. 找出其后的第一个控制点切片
             int conIdx = -1;
-            double cpixLevel = 0;
+            double 控制点水位 = 0;
             for (int j = start20 + 1; j < 树.SliceCount; j++)
             {
                 var p = 树[j]?.Group?.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0]?.FirstLevel?.Stations?[0]?.PLC_02 as Station_Shenjing_PLC_2;
                 if (p != null && p.IsControlPoint && p.ControlPointLevel > 0)
-                { conIdx = j; cpixLevel = p.ControlPointLevel; break; }
+                { conIdx = j; 控制点水位 = p.ControlPointLevel; break; }
             }
             if (conIdx < 0)
             {
@@ -416,11 +415,11 @@ namespace MelleTra.Models
                 if (sl?.Group == null) continue;
                 var chain = sl.Group.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0];
                 var st = chain?.SecondLevel?.Stations?[0] as Station_Gaoerji;
-                double d = st?.OutletFlowRate ?? 0;
-                累积 += (q深 - d) / Area;
+                double 下游出水 = st?.OutletFlowRate ?? 0;
+                累积 += (q深 - 下游出水) / Area;
             }
 
-            StartingWaterLevel20Best = System.Math.Round(cpixLevel - 累积, 2);
+            StartingWaterLevel20Best = System.Math.Round(控制点水位 - 累积, 2);
             StartingWaterLevel20Max = System.Math.Round(MaxLevel - 累积, 2);
             StartingWaterLevel20Min = System.Math.Round(MinLevel - 累积, 2);
         }
@@ -433,8 +432,7 @@ namespace MelleTra.Models
         {
             if (IsAutoMode) return false;
 
-            int 手动台数 = CurrentManualCount;
-            FinalRunningCount = 手动台数;
+            FinalRunningCount = CurrentManualCount;
             
             if (FinalRunningCount > CurrentRunningCount)
                 ExecuteCommand = "增机";
@@ -462,7 +460,7 @@ namespace MelleTra.Models
             }
             int 步长 = (int)RegulatingTarget;
             // This is the total flow of all running pumps, not one pump's flow.
-            double 单台出水 = GetFlowByCount(CurrentRunningCount);
+            double 运行台数出水 = GetFlowByCount(CurrentRunningCount);
             double 预估 = CurrentLevel;
             // Starts at i = 1, so it covers RegulatingTarget − 1 later slices and leaves out the
             // current one.
@@ -473,7 +471,7 @@ namespace MelleTra.Models
                 var 未来切片 = 树[未来索引];
                 if (未来切片?.Group == null) continue;
                 double 下游 = 未来切片.Group.CompanyList?[0]?.WaterFactoryList?[0]?.PumpStationChain?[0].SecondLevel?.Stations?[0].OutletFlowRate ?? 0;
-                double 水位变化 = (单台出水 - 下游) / Area;
+                double 水位变化 = (运行台数出水 - 下游) / Area;
                 预估 += 水位变化;
             }
             ControlPointPredictedLevel = 预估;
@@ -486,13 +484,13 @@ namespace MelleTra.Models
         /// </summary>
         private double 计算调节流量()
         {
-            double 单步调节量 = TargetTotalRegulatingLevel;
+            double 调节水位 = TargetTotalRegulatingLevel;
             double 累计未来需水量 = 累计下游未来需水量();
 
             // 水位偏差转流量, 加回累计需水量作为目标总流量
-            double 调节流量 = 累计未来需水量 + 单步调节量 * Area;
+            double 调节流量 = 累计未来需水量 + 调节水位 * Area;
 
-            if (System.Math.Abs(单步调节量) <= LevelDeadZone) return 0;
+            if (System.Math.Abs(调节水位) <= LevelDeadZone) return 0;
             else return 调节流量;
         }
 

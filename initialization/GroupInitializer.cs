@@ -17,7 +17,7 @@ namespace MelleTra.initialization
             chain.SecondLevel.Stations.Add(StationLevel2_Hanlevel2_Initializer.CreateHanlevel2Station(chain.ChainName).station);
             chain.ThirdLevel.Stations.Add(StationLevel3_HuangJueWan_Initializer.CreateHuangJuewanStation(chain.ChainName).station);
             chain.ThirdLevel.Stations.Add(StationLevel3_QinJiaGang_Initializer.CreateQinJiaGangStation(chain.ChainName).station);
-            chain.ThirdLevel.Stations.Add(StationLevel3_LiShuWan_Initializer.CreateLiShuWangStation(chain.ChainName).station);
+            chain.ThirdLevel.Stations.Add(StationLevel3_LiShuWan_Initializer.CreateLiShuWanStation(chain.ChainName).station);
 
             AddPool(chain, "高二级清水池", new WaterPool_GaoErji0());
             AddPool(chain, "高二级1#清水池", new WaterPool_GaoErji1());

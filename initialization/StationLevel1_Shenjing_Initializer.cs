@@ -21,12 +21,12 @@ namespace MelleTra.initialization
         /// containers that hold the same PumpUnit instances, so adding a unit to one does not add
         /// it to the other.
         /// </summary>
-        public static (Station_Shenjing station, PumpUnit[] units) CreateShenjingStation(string chainSpb = "")
+        public static (Station_Shenjing station, PumpUnit[] units) CreateShenjingStation(string chainName = "")
         {
             var 泵站=new Station_Shenjing
             {
                 StationName="一级供水",
-                ChainName=chainSpb,
+                ChainName=chainName,
                 PressStationLevel="一级加压站",
             };
             // These names must match the case labels in CreateUnit character for character. Any

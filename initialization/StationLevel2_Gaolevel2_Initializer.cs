@@ -22,12 +22,12 @@ namespace MelleTra.initialization
         /// containers that hold the same PumpUnit instances. Unlike the deep-well station, this one
         /// binds no PLC objects and does not set OutletFlowRate.
         /// </summary>
-        public static (Station_Gaoerji station, PumpUnit[] units) CreateGaolevel2Station(string chainSpb = "")
+        public static (Station_Gaoerji station, PumpUnit[] units) CreateGaolevel2Station(string chainName = "")
         {
             var 泵站 = new Station_Gaoerji
             {
                 StationName = "二级供水",
-                ChainName = chainSpb,
+                ChainName = chainName,
                 PressStationLevel = "二级加压站",
             };
 

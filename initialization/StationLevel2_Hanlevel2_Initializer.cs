@@ -14,12 +14,12 @@ namespace MelleTra.initialization
         /// through one is seen through the other.
         /// </summary>
         public static (StationLevel_2_Hanlevel2 station, PumpUnit[] units) CreateHanlevel2Station(
-            string chainSpb = "")
+            string chainName = "")
         {
             var 汉渝路泵站 = new StationLevel_2_Hanlevel2
             {
                 StationName = "二级供水B泵站",
-                ChainName = chainSpb,
+                ChainName = chainName,
                 PressStationLevel ="二级加压站"
             };
 

@@ -13,12 +13,12 @@ namespace MelleTra.initialization
         /// the returned array share the same instances.
         /// </summary>
         public static (StationLevel_3_HuangJuewan station, PumpUnit[] units) CreateHuangJuewanStation(
-            string chainSpb = "")
+            string chainName = "")
         {
             var 黄桷湾泵站 = new StationLevel_3_HuangJuewan
             {
                 StationName = "三级供水A泵站",
-                ChainName = chainSpb,
+                ChainName = chainName,
                 PressStationLevel ="三级加压站"
             };
 

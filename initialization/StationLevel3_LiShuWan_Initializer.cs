@@ -12,13 +12,13 @@ namespace MelleTra.initialization
         /// Builds the station with three units, all created with IsRunning false. UnitList and the
         /// returned array share the same instances.
         /// </summary>
-        public static (StationLevel_3_LiShuWan station, PumpUnit[] units) CreateLiShuWangStation(
-            string chainSpb = "")
+        public static (StationLevel_3_LiShuWan station, PumpUnit[] units) CreateLiShuWanStation(
+            string chainName = "")
         {
             var  梨树湾泵站 = new StationLevel_3_LiShuWan
             {
                 StationName = "三级供水C",
-                ChainName = chainSpb,
+                ChainName = chainName,
                 PressStationLevel ="三级加压站"
             };
 

@@ -14,12 +14,12 @@ namespace MelleTra.initialization
         /// instances.
         /// </summary>
         public static (StationLevel_3_QinJiaGang station, PumpUnit[] units) CreateQinJiaGangStation(
-            string chainSpb = "")
+            string chainName = "")
         {
             var 覃家岗泵站 = new StationLevel_3_QinJiaGang
             {
                 StationName = "三级供水B",
-                ChainName = chainSpb,
+                ChainName = chainName,
                 PressStationLevel ="三级加压站"
             };
 
@@ -63,7 +63,7 @@ namespace MelleTra.initialization
                     unit.Motor.额定功率_KW = 315;
                     // These motors are rated at 0.38 kV, that is 380 V, with "Δ" connection. The
                     // other stations use 6 or 10 kV with "Y". Rated currents here are in the
-                    // hundreds, 545 against 17.6 to 33.5 elsewhere.
+                    // hundreds, 545 against 17.6 to 66 elsewhere.
                     unit.Motor.额定电压_KV = 0.38;
                     unit.Motor.RatedCurrent = 545;
                     unit.Motor.额定转速_rpm = 1490;

@@ -1,7 +1,7 @@
 namespace MelleTra.Models.View
 {
     /// <summary>
-    /// Same fields as v_高二级R_偏差分析 plus R区间, but every number here is a double.
+    /// Same fields as v_高二级R_偏差分析 plus R区间, but every figure except 样本数 is a double.
     /// </summary>
     public class v_覃家岗R_偏差分析
     {
